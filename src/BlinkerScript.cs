@@ -1,0 +1,46 @@
+using UnityEngine;
+
+public class BlinkerScript : MonoBehaviour
+{
+	public float period;	
+	public int numberOfBlinks;
+	private int blinks = 0;
+	public Color startColor;
+	public Color endColor;
+	
+	void FixedUpdate()
+	{	
+		// numberOfBlinks -1 blinks forever; otherwise blinking stops after that many cycles.
+		if ((numberOfBlinks != -1) && (blinks >= numberOfBlinks))
+			return;
+		
+		// A blink counts when the phase is within 0.03 s of period, which requires a FixedUpdate
+		// in that window.
+		if ((numberOfBlinks != -1) && (Mathf.Abs(Time.time % period - period) < 0.03f)) {
+			blinks++;
+		}
+
+		// Triangle wave: 0 at cycle start, 1 at half, 0 at end. Period 2 and phase 0.5 give 1 -
+		// 0.5/2*2 = 0.5.
+		float percentage = 1.0f - Mathf.Abs(period/2f - Time.time % period) / period * 2;
+
+		Color newColor = new Color(
+			startColor.r + (endColor.r - startColor.r) * percentage,
+			startColor.g + (endColor.g - startColor.g) * percentage,
+			startColor.b + (endColor.b - startColor.b) * percentage,
+			startColor.a + (endColor.a - startColor.a) * percentage
+		);
+
+		renderer.material.color = newColor;
+	}
+
+	public void reset ()
+	{
+		blinks = 0;
+	}	
+	
+	public void OnEnable ()
+	{
+		reset ();
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ReprodutorUniqueManager : UniqueLessonManager
+{
+    protected override void Initialize()
+    {
+        GameObject.Find("MainMenuBtn").name = "AnatomiaBtn";
+    }
+}
