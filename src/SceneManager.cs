@@ -13,7 +13,7 @@ public class SceneManager : MonoBehaviour {
 		currScene = Application.loadedLevelName;
 		panel = GameObject.Find("Panel");
 
-		// Scenes without a "LoadingMenu" skip this; the Arabic language gets the "LoadingImage"
+		// Scenes without a "LoadingMenu" skip this; Portuguese gets the "LoadingImage"
 		// sprite, all others "LoadingImage_en".
 		if (GameObject.Find("LoadingMenu") != null)
 		{
@@ -21,7 +21,7 @@ public class SceneManager : MonoBehaviour {
 			{
 				if(sprite.name == "LoadingSprite")
 				{
-					if (SelectableObjectsDisplayNames.GetLanguage () == SystemLanguage.Arabic)
+					if (SelectableObjectsDisplayNames.GetLanguage () == 1)
 						sprite.spriteName = "LoadingImage";
 					else
 						sprite.spriteName = "LoadingImage_en";

@@ -254,7 +254,7 @@ public class SelectManager : MonoBehaviour {
 	/// each click toggles the object's highlight.
 	/// </summary>
 	private void Clicked (SelectableObject obj) {
-		if(modeManager.GetMode() == ModeManager.Mode.Viewmode){
+		if(modeManager.GetMode() == ModeManager.Mode.Default){
 			//selecting the object is done with a double-click
 			if(clickedObj != obj){
 				clickedObj = obj;

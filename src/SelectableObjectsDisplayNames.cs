@@ -17,6 +17,15 @@ public class SelectableObjectsDisplayNames : MonoBehaviour
     private static int languageIndex = 1;
 
     /// <summary>
+    /// The language slots by name, in the order of each entry's list.
+    /// </summary>
+    public enum Languages
+    {
+        ENGLISH,
+        PORTUGUESE
+    }
+
+    /// <summary>
     /// Maps an object name, as it appears in the scene, to its display names, one per language
     /// slot. Several keys exist in two spellings that lead to the same names, for example
     /// "Antarctic" and "Antartic", or "GlandulasSupraRenais" and "GladulasSupraRenais", so objects

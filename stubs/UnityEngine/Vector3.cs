@@ -1,0 +1,167 @@
+// Stand-in for the Unity engine: Vector3.
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+    public struct Vector3
+    {
+        public const float kEpsilon = 1E-05f;
+        public float x;
+        public float y;
+        public float z;
+
+        public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+        public Vector3(float x, float y) { this.x = x; this.y = y; z = 0f; }
+
+        public float this[int index]
+        {
+            get
+            {
+                switch (index)
+                {
+                    case 0: return x;
+                    case 1: return y;
+                    case 2: return z;
+                    default: throw new IndexOutOfRangeException("Invalid Vector3 index!");
+                }
+            }
+            set
+            {
+                switch (index)
+                {
+                    case 0: x = value; break;
+                    case 1: y = value; break;
+                    case 2: z = value; break;
+                    default: throw new IndexOutOfRangeException("Invalid Vector3 index!");
+                }
+            }
+        }
+
+        public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
+        public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
+        public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
+        public static Vector3 back { get { return new Vector3(0f, 0f, -1f); } }
+        public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
+        public static Vector3 down { get { return new Vector3(0f, -1f, 0f); } }
+        public static Vector3 left { get { return new Vector3(-1f, 0f, 0f); } }
+        public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
+
+        public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
+        public float sqrMagnitude { get { return x * x + y * y + z * z; } }
+        public Vector3 normalized { get { return Normalize(this); } }
+
+        public void Set(float newX, float newY, float newZ) { x = newX; y = newY; z = newZ; }
+        public void Normalize() { this = Normalize(this); }
+        public void Scale(Vector3 scale) { x *= scale.x; y *= scale.y; z *= scale.z; }
+
+        public static Vector3 Normalize(Vector3 value)
+        {
+            float mag = value.magnitude;
+            return mag > kEpsilon ? value / mag : zero;
+        }
+        public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
+        public static Vector3 Cross(Vector3 a, Vector3 b)
+        {
+            return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
+        }
+        public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
+        public static float Magnitude(Vector3 a) { return a.magnitude; }
+        public static float SqrMagnitude(Vector3 a) { return a.sqrMagnitude; }
+        public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
+        public static Vector3 Min(Vector3 a, Vector3 b) { return new Vector3(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z)); }
+        public static Vector3 Max(Vector3 a, Vector3 b) { return new Vector3(Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z)); }
+
+        /// <summary>Angle in degrees between two vectors (0..180).</summary>
+        public static float Angle(Vector3 from, Vector3 to)
+        {
+            return (float)Math.Acos(Mathf.Clamp(Dot(from.normalized, to.normalized), -1f, 1f)) * Mathf.Rad2Deg;
+        }
+
+        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return LerpUnclamped(a, b, Mathf.Clamp01(t)); }
+        public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t)
+        {
+            return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
+        }
+
+        /// <summary>Spherical interpolation: direction rotates, magnitude interpolates linearly.</summary>
+        public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
+        {
+            t = Mathf.Clamp01(t);
+            float magA = a.magnitude, magB = b.magnitude;
+            if (magA < kEpsilon || magB < kEpsilon) return LerpUnclamped(a, b, t);
+            float angle = Angle(a, b);
+            Vector3 axis = Cross(a, b);
+            if (axis.sqrMagnitude < kEpsilon * kEpsilon)
+            {
+                if (Dot(a, b) > 0f) return LerpUnclamped(a, b, t);
+                axis = Cross(a, Math.Abs(a.x) < 0.9f * magA ? right : up);
+            }
+            Vector3 dir = Quaternion.AngleAxis(angle * t, axis) * (a / magA);
+            return dir * (magA + (magB - magA) * t);
+        }
+
+        public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
+        {
+            Vector3 d = target - current;
+            float dist = d.magnitude;
+            if (dist <= maxDistanceDelta || dist == 0f) return target;
+            return current + d / dist * maxDistanceDelta;
+        }
+
+        /// <summary>Rotates current toward target by at most maxRadiansDelta; magnitude moves by at most maxMagnitudeDelta.</summary>
+        public static Vector3 RotateTowards(Vector3 current, Vector3 target, float maxRadiansDelta, float maxMagnitudeDelta)
+        {
+            float magC = current.magnitude, magT = target.magnitude;
+            float newMag = Mathf.MoveTowards(magC, magT, maxMagnitudeDelta);
+            if (magC < kEpsilon || magT < kEpsilon) return MoveTowards(current, target, maxMagnitudeDelta);
+            float angle = Angle(current, target) * Mathf.Deg2Rad;
+            Vector3 axis = Cross(current, target);
+            if (axis.sqrMagnitude < kEpsilon * kEpsilon)
+            {
+                if (Dot(current, target) > 0f) return current / magC * newMag;
+                axis = Cross(current, Math.Abs(current.x) < 0.9f * magC ? right : up);
+            }
+            float step = Math.Min(angle, maxRadiansDelta);
+            Vector3 dir = Quaternion.AngleAxis(step * Mathf.Rad2Deg, axis) * (current / magC);
+            return dir * newMag;
+        }
+
+        public static Vector3 ClampMagnitude(Vector3 vector, float maxLength)
+        {
+            return vector.sqrMagnitude > maxLength * maxLength ? vector.normalized * maxLength : vector;
+        }
+        public static Vector3 Project(Vector3 vector, Vector3 onNormal)
+        {
+            float sqr = Dot(onNormal, onNormal);
+            return sqr < Mathf.Epsilon ? zero : onNormal * Dot(vector, onNormal) / sqr;
+        }
+        public static Vector3 ProjectOnPlane(Vector3 vector, Vector3 planeNormal) { return vector - Project(vector, planeNormal); }
+        public static Vector3 Reflect(Vector3 inDirection, Vector3 inNormal) { return -2f * Dot(inNormal, inDirection) * inNormal + inDirection; }
+
+        public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
+        public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
+        public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
+        public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
+        public static Vector3 operator *(float d, Vector3 a) { return new Vector3(a.x * d, a.y * d, a.z * d); }
+        public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
+        /// <summary>Unity's approximate equality: the difference is shorter than 1e-5.</summary>
+        public static bool operator ==(Vector3 lhs, Vector3 rhs) { return (lhs - rhs).sqrMagnitude < 9.999999E-11f; }
+        public static bool operator !=(Vector3 lhs, Vector3 rhs) { return !(lhs == rhs); }
+
+        public override bool Equals(object other)
+        {
+            if (!(other is Vector3)) return false;
+            Vector3 v = (Vector3)other;
+            return x.Equals(v.x) && y.Equals(v.y) && z.Equals(v.z);
+        }
+        public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2); }
+
+        public override string ToString() { return ToString("F1"); }
+        public string ToString(string format)
+        {
+            CultureInfo c = CultureInfo.InvariantCulture;
+            return "(" + x.ToString(format, c) + ", " + y.ToString(format, c) + ", " + z.ToString(format, c) + ")";
+        }
+    }
+}
