@@ -260,6 +260,7 @@ public class AnimatorControl : MonoBehaviour
 
     public void SetAnimationVelocity(float velocity)
     {
+//MEND
         foreach (AnimationState state in animation)
         {
             state.speed = velocity * defaultAnimationSpeed;

@@ -27,10 +27,7 @@ public class AtomosQuimicaUniqueManager : UniqueLessonManager
         // entry per language.
         tabelaQuimica.renderer.material.mainTexture = tabela_quimicaTex[SelectableObjectsDisplayNames.GetLanguage()];
 
-        // After the first rename, no object is called "MainMenuBtn" any more, so the second Find
-        // returns null and throws.
         GameObject.Find("MainMenuBtn").name = "ModelosAtomicosBtn";
-		GameObject.Find("MainMenuBtn").name = "AtomicModelsMenuBtn";
     }
 
     public override void ObjectWasSelected(SelectableObject obj)

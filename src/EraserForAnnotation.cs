@@ -15,8 +15,9 @@ public class EraserForAnnotation
     }
 
     /// <summary>
-    /// Splits every active stroke ("line") of the annotation at each point lying within width of
-    /// the segment from..to; the pieces SplitAt leaves are checked again until none is crossed.
+    /// Splits every active stroke ("line") of the annotation where one of its segments comes within
+    /// width of the segment from..to, at that segment's end nearer the eraser; the pieces SplitAt
+    /// leaves are checked again until none is crossed.
     /// </summary>
     public void Erase(Vector3 from, Vector3 to, float width)
     {
@@ -38,9 +39,12 @@ public class EraserForAnnotation
                 List<Vector3> positions = line.GetPositions();
                 for (int i = 0; i < positions.Count; i++)
                 {
-                    if (Vector3.Distance(ProjectQintoSegment(from, to, positions[i]), positions[i]) < width)
+                    int next = Mathf.Min(i + 1, positions.Count - 1);
+                    if (SegmentsDistance(positions[i], positions[next], from, to) < width)
                     {
-                        line.SplitAt(i, width);
+                        float toI = Vector3.Distance(ProjectQintoSegment(from, to, positions[i]), positions[i]);
+                        float toNext = Vector3.Distance(ProjectQintoSegment(from, to, positions[next]), positions[next]);
+                        line.SplitAt(toI <= toNext ? i : next, width);
                         splitOne = true;
                         break;
                     }
@@ -56,6 +60,25 @@ public class EraserForAnnotation
     {
         Vector3 ab = b - a;
         return a + Vector3.Project(q - a, ab);
+    }
+
+    /// <summary>
+    /// The shortest distance between the segments a..b and c..d.
+    /// </summary>
+    private static float SegmentsDistance(Vector3 a, Vector3 b, Vector3 c, Vector3 d)
+    {
+        Vector3 u = b - a;
+        Vector3 v = d - c;
+        Vector3 w = a - c;
+        float uu = Vector3.Dot(u, u), uv = Vector3.Dot(u, v), vv = Vector3.Dot(v, v);
+        float uw = Vector3.Dot(u, w), vw = Vector3.Dot(v, w);
+        float denominator = uu * vv - uv * uv;
+        // Closest points of the two lines, clamped to the segments; parallel or degenerate
+        // segments start from a's end.
+        float s = denominator > 1e-12f ? Mathf.Clamp01((uv * vw - vv * uw) / denominator) : 0f;
+        float t = vv > 1e-12f ? Mathf.Clamp01((uv * s + vw) / vv) : 0f;
+        s = uu > 1e-12f ? Mathf.Clamp01((uv * t - uw) / uu) : 0f;
+        return Vector3.Distance(a + u * s, c + v * t);
     }
 
     private static Vector3 ProjectQintoSegment(Vector3 a, Vector3 b, Vector3 q)

@@ -1,0 +1,247 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class AnimationBarTests
+{
+    static GameObject Go(string name) { return LessonScene.Find(name); }
+    static string Sprite(string name) { return LessonScene.Find<UISprite>(name).spriteName; }
+    static UISlider Slider { get { return LessonScene.Find<UISlider>("AnimationSlider"); } }
+    static AnimatorControl Animator { get { return LessonScene.Find<AnimatorControl>("Virus"); } }
+
+    static void Press(LessonScene s, string button, float seconds)
+    {
+        LessonScene.Click(button);
+        s.RunSeconds(seconds);
+    }
+
+    static M Mark<M>(float start, float end) where M : TweenMark, new() { return new M { startTime = start, endTime = end }; }
+
+    static T Effect<T>(GameObject parent, string name, AnimatorControl animator, params Type[] more) where T : Tween
+    {
+        GameObject go = LessonScene.Node(parent, name, more);
+        if (go.GetComponent<Renderer>() != null) go.GetComponent<Renderer>().sharedMaterial = new Material(Shader.Find("Diffuse"));
+        T t = go.AddComponent<T>();
+        t.animatorControl = animator;
+        return t;
+    }
+
+    // The default scene, with "Virus" animated in two parts (Entrada 2 s, Saida 1 s, 30 fps: 90 frames) and camera guides.
+    static LessonScene Build(Action<GameObject, AnimatorControl> effects = null)
+    {
+        return LessonScene.Build(objects =>
+        {
+            LessonScene.AddDefaultObjects(objects);
+            GameObject virus = Go("Virus");
+            Animation animation = virus.AddComponent<Animation>();
+            animation.AddClip(new AnimationClip { length = 2f, frameRate = 30f }, "Entrada");
+            animation.AddClip(new AnimationClip { length = 1f, frameRate = 30f }, "Saida");
+            SelectableObject so = virus.GetComponent<SelectableObject>();
+            so.showAnimationBar = true;
+            so.cameraGuideForAnimation = LessonScene.Node(objects, "GuiaCamera");
+            so.cameraGuideForAnimation.transform.position = new Vector3(2f, 1f, 3f);
+            so.cameraTargetForAnimation = virus;
+            AnimatorControl animator = virus.AddComponent<AnimatorControl>();
+            if (effects != null) effects(objects, animator);
+        });
+    }
+
+    static LessonScene SelectVirus(Action<GameObject, AnimatorControl> effects = null)
+    {
+        LessonScene s = Build(effects);
+        s.DoubleClick(s.ScreenPointOf(Go("Virus")));
+        return s;
+    }
+
+    [Fact] // J11: selecting shows the bar; play and pause switch the button, forward and rewind change part, the slider follows, a part's end is heard
+    public void TheBarPlaysPausesAndStepsThroughParts()
+    {
+        LessonScene s = Build();
+        Assert.False(Go("AnimationBar").activeSelf);
+        s.DoubleClick(s.ScreenPointOf(Go("Virus")));
+        Assert.True(Go("AnimationBar").activeSelf);
+        Assert.False(Go("AnimationSpeedBar").activeSelf);
+        Assert.Equal("ButtonBarLeftUp", Sprite("PlayBtn"));
+        Press(s, "PlayBtn", 1f);
+        Assert.Null(Go("PlayBtn"));
+        Assert.Equal("ButtonBarLeftDown", Sprite("PauseBtn"));
+        Assert.Equal(Color.white, LessonScene.Find<UISprite>("PlayImg").color);
+        Assert.Equal("Entrada", Animator.currentAnimation().name);
+        Assert.InRange(Animator.GetCurrentAnimationTime(), 0.98f, 1.06f);
+        Assert.InRange(Slider.sliderValue, 0.32f, 0.35f);
+        Press(s, "PauseBtn", 0.5f);
+        float paused = Animator.GetCurrentAnimationTime();
+        s.RunSeconds(0.5f);
+        Assert.Equal(paused, Animator.GetCurrentAnimationTime());
+        Assert.Equal("ButtonBarLeftUp", Sprite("PlayBtn"));
+        Press(s, "ForwardBtn", 0.5f);
+        Assert.Equal("Saida", Animator.currentAnimation().name);
+        Assert.Equal("ButtonBarLeftDown", Sprite("PauseBtn"));
+        s.RunSeconds(0.6f);
+        Assert.False(Animator.IsPlaying());
+        Assert.Equal("ButtonBarLeftUp", Sprite("PlayBtn"));
+        Assert.Equal(1f, Slider.sliderValue);
+        Press(s, "RewindBtn", 0.2f);
+        Assert.Equal("Entrada", Animator.currentAnimation().name);
+        Assert.True(Animator.IsPlaying());
+    }
+
+    [Fact] // J11: the slider seeks only while its thumb is held; dragged to the very end it goes back to the first part
+    public void TheSliderSeeksOnlyWhileTheThumbIsHeld()
+    {
+        LessonScene s = SelectVirus();
+        Press(s, "PlayBtn", 0.5f);
+        Press(s, "PauseBtn", 0.1f);
+        Slider.sliderValue = 0.8f;
+        s.Run(1);
+        Assert.Equal("Entrada", Animator.currentAnimation().name);
+        Assert.InRange(Slider.sliderValue, 0.16f, 0.19f);
+        Go("AnimSliderThumb").SendMessage("OnPress", true);
+        Slider.sliderValue = 0.8f;
+        Assert.Equal("Saida", Animator.currentAnimation().name);
+        Assert.Equal(2.4f, Animator.GetCurrentAnimationTime(), 3);
+        Assert.True(Animator.IsPlaying());
+        Slider.sliderValue = 1f;
+        Assert.Equal("Entrada", Animator.currentAnimation().name);
+        Go("AnimSliderThumb").SendMessage("OnPress", false);
+        s.RunSeconds(0.3f);
+        Assert.InRange(Animator.GetCurrentAnimationTime(), 0.28f, 0.34f);
+    }
+
+    [Fact] // J11: the clock opens the speeds; a speed button marks itself and sets the speed, which pausing keeps
+    public void SpeedButtonsSetAndMarkTheSpeed()
+    {
+        LessonScene s = SelectVirus();
+        Assert.Equal("ButtonBarMiddleDown", Sprite("SpeedBtn1"));
+        Press(s, "ClockBtn", 0.1f);
+        Assert.True(Go("AnimationSpeedBar").activeSelf);
+        Assert.Equal("ButtonBarMiddleDown", Sprite("ClockBtn"));
+        LessonScene.Click("SpeedBtn14");
+        Press(s, "SpeedBtn2", 0.1f);
+        Assert.Equal(new[] { "ButtonBarMiddleUp", "ButtonBarMiddleUp", "ButtonBarMiddleDown" }, new[] { Sprite("SpeedBtn1"), Sprite("SpeedBtn14"), Sprite("SpeedBtn2") });
+        Press(s, "PlayBtn", 0.1f);
+        Press(s, "PauseBtn", 0.1f);
+        Press(s, "PlayBtn", 0.5f);
+        Assert.Equal(2f, Animator.GetAnimationVelocity());
+        Assert.InRange(Animator.GetCurrentAnimationTime(), 1.15f, 1.3f);
+        Press(s, "ClockBtn", 0.1f);
+        Assert.False(Go("AnimationSpeedBar").activeSelf);
+        Assert.Equal("ButtonBarMiddleUp", Sprite("ClockBtn"));
+    }
+
+    [Fact] // J11: after a drag the camera button looks at the object, or follows its animation guides when it has them
+    public void TheCameraButtonFollowsTheGuides()
+    {
+        LessonScene s = SelectVirus();
+        Assert.Equal(new Vector3(2f, 1f, 3f), s.MainCamera.transform.position);
+        UnityHost.SetMousePosition(new Vector3(100f, 100f, 0f));
+        UnityHost.SetMouseButton(0, true);
+        s.Run(1);
+        UnityHost.SetMousePosition(new Vector3(140f, 100f, 0f));
+        s.Run(1);
+        UnityHost.SetMouseButton(0, false);
+        Go("GuiaCamera").transform.position = new Vector3(2f, 2f, 3f);
+        s.Run(2);
+        Assert.NotEqual(new Vector3(2f, 2f, 3f), s.MainCamera.transform.position);
+        SelectableObject virus = Go("Virus").GetComponent<SelectableObject>();
+        virus.cameraGuideForAnimation = null;
+        Press(s, "CameraBtn", 2f);
+        Assert.True(Vector3.Distance(new Vector3(2f, 0f, 1f), s.MainCamera.transform.position) < 0.01f);
+        virus.cameraGuideForAnimation = Go("GuiaCamera");
+        Press(s, "CameraBtn", 0.1f);
+        Assert.Equal(new Vector3(2f, 2f, 3f), s.MainCamera.transform.position);
+    }
+
+    [Fact] // J11: selecting another object hides the bar and stops the animation, unless it is kept going
+    public void LeavingTheObjectStopsTheAnimationUnlessKeptGoing()
+    {
+        foreach (bool keep in new[] { false, true })
+        {
+            LessonScene s = SelectVirus((objects, animator) => animator.keepAnimationGoing = keep);
+            Press(s, "PlayBtn", 0.5f);
+            s.DoubleClick(s.ScreenPointOf(Go("Luz")));
+            Assert.Equal("Luz", s.SelectManager.GetSelected().name);
+            Assert.False(Go("AnimationBar").activeSelf);
+            Assert.Equal(keep, Go("Virus").GetComponent<Animation>().isPlaying);
+        }
+    }
+
+    // Colour over frames 0-30, light 30-60, renderer off then on at 45, transform 0-60, alpha 60-90, smoke 30-60, children on from 30.
+    static void Effects(GameObject objects, AnimatorControl animator)
+    {
+        ColorMark color = Mark<ColorMark>(0, 30);
+        color.startColor = Color.white;
+        color.endColor = Color.red;
+        color.properties = new List<string> { "_OutlineColor", "_RimColor" };
+        ColorControl colorControl = Effect<ColorControl>(objects, "Cor", animator, typeof(MeshRenderer));
+        colorControl.marks = new List<ColorMark> { color };
+        colorControl.renderer.sharedMaterial.SetColor("_OutlineColor", Color.black);
+        LightIntensityControl light = Effect<LightIntensityControl>(objects, "Lampada", animator, typeof(Light));
+        light.lights = new[] { light.GetComponent<Light>() };
+        light.marks = new List<LightMark> { new LightMark { startTime = 30, endTime = 60, startIntensity = 0f, endIntensity = 2f } };
+        Effect<RendererControl>(objects, "Membrana", animator, typeof(MeshRenderer)).marks = new List<RendererMark> { Mark<RendererMark>(0, 45), new RendererMark { startTime = 45, endTime = 90, rendererActive = true } };
+        GameObject from = LessonScene.Node(objects, "De"), to = LessonScene.Node(objects, "Para");
+        to.transform.position = new Vector3(6f, 0f, 0f);
+        to.transform.eulerAngles = new Vector3(0f, 90f, 0f);
+        to.transform.localScale = Vector3.one * 3f;
+        Effect<TransformControl>(objects, "Movel", animator).marks = new List<TransformMark> { new TransformMark { startTime = 0, endTime = 60, startTransform = from.transform, endTransform = to.transform } };
+        Effect<VisibilityControl>(objects, "Fantasma", animator, typeof(MeshRenderer)).marks = new List<VisibilityMark> { new VisibilityMark { startTime = 60, endTime = 90, startAlpha = 1f, endAlpha = 0f } };
+        Effect<SmokeControl>(objects, "Fumaca", animator, typeof(ParticleSystem)).marks = new List<SmokeMark> { Mark<SmokeMark>(30, 60) };
+        ActiveObjectsControl active = Effect<ActiveObjectsControl>(objects, "Grupo", animator);
+        active.childrenToControl = new[] { LessonScene.Node(active.gameObject, "Membro") };
+        active.marks = new List<ActiveControlMark> { Mark<ActiveControlMark>(0, 30), new ActiveControlMark { startTime = 30, endTime = 90, goActive = true } };
+    }
+
+    [Fact] // J12: as the animator's frame passes each mark, colour, light, renderer, transform, alpha, smoke and active objects follow
+    public void EffectsFollowTheAnimatorsFrame()
+    {
+        LessonScene s = SelectVirus(Effects);
+        Material color = Go("Cor").GetComponent<Renderer>().material;
+        Light light = LessonScene.Find<Light>("Lampada");
+        Renderer membrane = LessonScene.Find<Renderer>("Membrana");
+        Transform mover = Go("Movel").transform;
+        ParticleSystem smoke = LessonScene.Find<ParticleSystem>("Fumaca");
+        Assert.False(membrane.enabled);
+        Assert.False(Go("Membro").activeSelf);
+        Assert.False(smoke.enableEmission);
+        Press(s, "PlayBtn", 0.5f);
+        Assert.InRange(color.color.g, 0.45f, 0.55f);
+        Assert.Equal(color.color, color.GetColor("_OutlineColor"));
+        Assert.False(color.HasProperty("_RimColor"));
+        Assert.InRange(mover.position.x, 1.4f, 1.6f);
+        Assert.False(Go("Membro").activeSelf);
+        s.RunSeconds(1.1f);
+        Assert.Equal(Color.red, color.color);
+        Assert.InRange(light.intensity, 1.1f, 1.3f);
+        Assert.True(membrane.enabled);
+        Assert.True(Go("Membro").activeSelf);
+        Assert.True(smoke.enableEmission);
+        Assert.True(smoke.particleCount > 0);
+        s.RunSeconds(0.5f);
+        Assert.Equal(new Vector3(6f, 0f, 0f), mover.position);
+        Assert.Equal(90f, mover.eulerAngles.y, 3);
+        Assert.Equal(Vector3.one * 3f, mover.localScale);
+        Press(s, "PlayBtn", 0.5f);
+        Assert.Equal("Saida", Animator.currentAnimation().name);
+        Assert.Equal(0f, light.intensity);
+        Assert.False(smoke.enableEmission);
+        Assert.InRange(Go("Fantasma").GetComponent<Renderer>().material.color.a, 0.45f, 0.55f);
+    }
+
+    [Fact] // J12: a mark left behind is entered again when the slider seeks back, from the pose taken at Start
+    public void SeekingBackReentersAMark()
+    {
+        LessonScene s = SelectVirus(Effects);
+        Press(s, "PlayBtn", 2.1f);
+        Go("Para").transform.position = new Vector3(-6f, 0f, 0f);
+        Go("AnimSliderThumb").SendMessage("OnPress", true);
+        Slider.sliderValue = 1f / 6f;
+        Go("AnimSliderThumb").SendMessage("OnPress", false);
+        s.Run(2);
+        Assert.InRange(Go("Cor").GetComponent<Renderer>().material.color.g, 0.45f, 0.55f);
+        Assert.InRange(Go("Movel").transform.position.x, 1.4f, 1.6f);
+        Assert.False(LessonScene.Find<Renderer>("Membrana").enabled);
+        Assert.False(Go("Membro").activeSelf);
+    }
+}
