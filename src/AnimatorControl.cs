@@ -260,7 +260,7 @@ public class AnimatorControl : MonoBehaviour
 
     public void SetAnimationVelocity(float velocity)
     {
-//MEND
+        animationSpeed = velocity;
         foreach (AnimationState state in animation)
         {
             state.speed = velocity * defaultAnimationSpeed;

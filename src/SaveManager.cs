@@ -332,8 +332,6 @@ public class SaveManager : MonoBehaviour
 				AnnotationLineRenderer lr = gameObject.AddComponent("AnnotationLineRenderer") as AnnotationLineRenderer;
 				lr.Init(line.width, GameObject.Find("AnnotationManager").GetComponent<AnnotationManager>().material, line.positions);
 				lr.gameObject.renderer.material.color = line.color;
-				// The stroke keeps its own coloured material, which saving and erasing read back.
-				lr.SetMaterial(lr.gameObject.renderer.material);
 			}
 			
 			foreach(SavedLabel label in annotation.labels)
@@ -458,8 +456,8 @@ public class SaveManager : MonoBehaviour
 				foreach (AnnotationLineRenderer line in child.gameObject.GetComponentsInChildren(typeof(AnnotationLineRenderer), true))
 				{
 					// Lines are picked by the name "line", which keeps the "ReferenceLine" out of
-					// the drawn lines; strokes the eraser hid are left out.
-					if (line.gameObject.name == "line" && line.gameObject.activeSelf)
+					// the drawn lines.
+					if (line.gameObject.name == "line")
 					{
 						SavedLine lineS = new SavedLine();
 						lineS.positions = line.GetPositions();
@@ -477,7 +475,7 @@ public class SaveManager : MonoBehaviour
 						annotation.centerPosition = centerTransform.position;
 						annotation.centerRotation = centerTransform.rotation;
 					}
-					else if (centerTransform.name.Equals("AnnotationLabel") && centerTransform.gameObject.activeSelf)
+					else if (centerTransform.name.Equals("AnnotationLabel"))
 					{
 						SavedLabel label = new SavedLabel();
 						

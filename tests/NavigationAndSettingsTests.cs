@@ -86,6 +86,7 @@ public class NavigationAndSettingsTests
         s.RunSeconds(3f);
         UnityHost.SetAxis("Vertical", 0f);
         Assert.Equal(1f, Dist(s), 3);
+        s.ModeManager.SetMode(ModeManager.Mode.Annotation);
         for (int i = 0; i < 60; i++)
         {
             UnityHost.SetTouches(new Touch { position = new Vector2(200f + 5f * i, 400f) }, new Touch { fingerId = 1, position = new Vector2(800f - 5f * i, 400f) });
@@ -93,6 +94,7 @@ public class NavigationAndSettingsTests
         }
         UnityHost.SetTouches();
         s.Run(1);
+        Assert.Equal(ModeManager.Mode.Default, s.ModeManager.GetMode());
         Assert.Equal(6f, Dist(s), 3);
     }
 
@@ -311,6 +313,7 @@ public class NavigationAndSettingsTests
         s.Run(1);
         LessonScene.Click("ConfigMenuCommandsTutorialBtn");
         Assert.Equal("Carregando a cena, por favor aguarde...", Find("HelpMessage").GetComponent<UILabel>().text);
+        Assert.Equal(new Color(0f, 0f, 0f, 0.2f), Find("ConfigMenuBackground").GetComponent<UIWidget>().color);
         s.Run(1);
         Assert.Equal("Tutorial", UnityHost.LoadedLevelName);
         Assert.Equal(new[] { "SceneName", "Celula", "Tutorial", "Commands" }, UnityHost.LastLoadSurvivors.Select(g => g.name));
