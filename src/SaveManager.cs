@@ -332,6 +332,8 @@ public class SaveManager : MonoBehaviour
 				AnnotationLineRenderer lr = gameObject.AddComponent("AnnotationLineRenderer") as AnnotationLineRenderer;
 				lr.Init(line.width, GameObject.Find("AnnotationManager").GetComponent<AnnotationManager>().material, line.positions);
 				lr.gameObject.renderer.material.color = line.color;
+				// The stroke keeps its own coloured material, which saving and erasing read back.
+				lr.SetMaterial(lr.gameObject.renderer.material);
 			}
 			
 			foreach(SavedLabel label in annotation.labels)
@@ -456,8 +458,8 @@ public class SaveManager : MonoBehaviour
 				foreach (AnnotationLineRenderer line in child.gameObject.GetComponentsInChildren(typeof(AnnotationLineRenderer), true))
 				{
 					// Lines are picked by the name "line", which keeps the "ReferenceLine" out of
-					// the drawn lines.
-					if (line.gameObject.name == "line")
+					// the drawn lines; strokes the eraser hid are left out.
+					if (line.gameObject.name == "line" && line.gameObject.activeSelf)
 					{
 						SavedLine lineS = new SavedLine();
 						lineS.positions = line.GetPositions();
@@ -475,7 +477,7 @@ public class SaveManager : MonoBehaviour
 						annotation.centerPosition = centerTransform.position;
 						annotation.centerRotation = centerTransform.rotation;
 					}
-					else if (centerTransform.name.Equals("AnnotationLabel"))
+					else if (centerTransform.name.Equals("AnnotationLabel") && centerTransform.gameObject.activeSelf)
 					{
 						SavedLabel label = new SavedLabel();
 						

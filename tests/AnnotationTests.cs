@@ -5,8 +5,7 @@ using Xunit;
 
 public class AnnotationTests
 {
-    /// <summary>The lesson scene with the note prefab as an asset: kept out of the scene (under an inactive holder)
-    /// and carrying its scripts, AnnotationLabel on "Label" and AnnotationTrashBtn on "TrashLabel".</summary>
+    // The lesson scene with the note prefab as an asset (out of the scene, under an inactive holder) carrying its scripts.
     internal static LessonScene Scene()
     {
         LessonScene s = LessonScene.Build();
