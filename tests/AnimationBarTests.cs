@@ -13,6 +13,13 @@ public class AnimationBarTests
 
     static void Press(LessonScene s, string button, float seconds) { LessonScene.Click(button); s.RunSeconds(seconds); }
 
+    static void Drag(float value)
+    {
+        Go("AnimSliderThumb").SendMessage("OnPress", true);
+        Slider.sliderValue = value;
+        Go("AnimSliderThumb").SendMessage("OnPress", false);
+    }
+
     static T Effect<T>(GameObject parent, string name, AnimatorControl animator, Type more = null) where T : Tween
     {
         GameObject go = LessonScene.Node(parent, name, typeof(MeshRenderer));
@@ -23,7 +30,7 @@ public class AnimationBarTests
         return t;
     }
 
-    // The default scene, with "Virus" animated in two parts (Entrada 2 s, Saida 1 s, 30 fps: 90 frames) and camera guides.
+    // The default scene; "Virus" animated in two parts (Entrada 2 s, Saida 1 s, 30 fps: 90 frames), with camera guides.
     static LessonScene Build(Action<GameObject, AnimatorControl> effects = null)
     {
         return LessonScene.Build(objects =>
@@ -90,11 +97,10 @@ public class AnimationBarTests
         s.Run(1);
         Assert.Equal("Entrada", Animator.currentAnimation().name);
         Assert.InRange(Slider.sliderValue, 0.16f, 0.19f);
-        Go("AnimSliderThumb").SendMessage("OnPress", true);
-        Slider.sliderValue = 0.8f;
+        Drag(0.8f);
         Assert.Equal("Saida", Animator.currentAnimation().name);
         Assert.Equal(2.4f, Animator.GetCurrentAnimationTime(), 3);
-        Slider.sliderValue = 1f;
+        Drag(1f);
         Assert.Equal("Entrada", Animator.currentAnimation().name);
         Assert.Equal(0f, Animator.currentAnimation().time);
     }
@@ -120,7 +126,7 @@ public class AnimationBarTests
         Assert.Equal("ButtonBarMiddleUp", Sprite("ClockBtn"));
     }
 
-    [Fact] // J11: after a drag the camera button looks at the object, or follows its animation guides when it has them
+    [Fact] // J11: after a drag the camera button looks at the object, or follows its guides when it has them
     public void TheCameraButtonFollowsTheGuides()
     {
         LessonScene s = SelectVirus();
@@ -165,13 +171,13 @@ public class AnimationBarTests
         colorControl.renderer.sharedMaterial.SetColor("_OutlineColor", Color.black);
         LightIntensityControl light = Effect<LightIntensityControl>(objects, "Lampada", animator, typeof(Light));
         light.lights = new[] { light.GetComponent<Light>() };
-        light.marks = new List<LightMark> { new LightMark { startTime = 30, endTime = 60, startIntensity = 0f, endIntensity = 2f } };
+        light.marks = new List<LightMark> { new LightMark { startTime = 30, endTime = 60, endIntensity = 2f } };
         Effect<RendererControl>(objects, "Membrana", animator).marks = new List<RendererMark> { new RendererMark { endTime = 45 }, new RendererMark { startTime = 45, endTime = 90, rendererActive = true } };
         GameObject from = LessonScene.Node(objects, "De"), to = LessonScene.Node(objects, "Para");
         to.transform.position = new Vector3(6f, 0f, 0f);
         to.transform.eulerAngles = new Vector3(0f, 90f, 0f);
         to.transform.localScale = Vector3.one * 3f;
-        Effect<TransformControl>(objects, "Movel", animator).marks = new List<TransformMark> { new TransformMark { startTime = 0, endTime = 60, startTransform = from.transform, endTransform = to.transform } };
+        Effect<TransformControl>(objects, "Movel", animator).marks = new List<TransformMark> { new TransformMark { endTime = 60, startTransform = from.transform, endTransform = to.transform } };
         Effect<VisibilityControl>(objects, "Fantasma", animator).marks = new List<VisibilityMark> { new VisibilityMark { startTime = 60, endTime = 90, startAlpha = 1f, endAlpha = 0f } };
         Effect<SmokeControl>(objects, "Fumaca", animator, typeof(ParticleSystem)).marks = new List<SmokeMark> { new SmokeMark { startTime = 30, endTime = 60 } };
         ActiveObjectsControl active = Effect<ActiveObjectsControl>(objects, "Grupo", animator);
@@ -179,7 +185,7 @@ public class AnimationBarTests
         active.marks = new List<ActiveControlMark> { new ActiveControlMark { endTime = 30 }, new ActiveControlMark { startTime = 30, endTime = 90, goActive = true } };
     }
 
-    [Fact] // J12: as the animator's frame passes each mark, colour, light, renderer, transform, alpha, smoke and active objects follow
+    [Fact] // J12: as the animator's frame passes each mark, each control's property follows
     public void EffectsFollowTheAnimatorsFrame()
     {
         LessonScene s = SelectVirus(Effects);
@@ -221,9 +227,7 @@ public class AnimationBarTests
         LessonScene s = SelectVirus(Effects);
         Press(s, "PlayBtn", 2.1f);
         Go("Para").transform.position = new Vector3(-6f, 0f, 0f);
-        Go("AnimSliderThumb").SendMessage("OnPress", true);
-        Slider.sliderValue = 1f / 6f;
-        Go("AnimSliderThumb").SendMessage("OnPress", false);
+        Drag(1f / 6f);
         s.Run(2);
         Assert.InRange(Go("Cor").GetComponent<Renderer>().material.color.g, 0.45f, 0.55f);
         Assert.InRange(Go("Movel").transform.position.x, 1.4f, 1.6f);
