@@ -41,8 +41,12 @@ namespace UnityEngine
         /// <summary>Exceptions thrown by scripts during engine calls: logged and kept, as Unity logs and goes on.</summary>
         public static List<Exception> LoggedExceptions { get; } = new List<Exception>();
 
+        // The host parses and formats numbers with the invariant culture, as the scripts' data expects.
+        static UnityHost() { CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture; }
+
         public static void Reset()
         {
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
             foreach (GameObject go in s_Objects.ToArray())
                 if (!go.m_Destroyed && go.transform.m_Parent == null) DestroyNow(go);
             s_Objects.Clear();
