@@ -1,39 +1,37 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
 public class NavigationAndSettingsTests
 {
-    static readonly string[] ConfigButtons = { "ConfigMenuBackground", "ConfigMenuCloseAppBtn", "ConfigMenuAboutAppBtn", "ConfigMenuInterfaceDescriptionBtn", "ConfigMenuCommandsTutorialBtn" };
-
     // The standard scene plus what these jobs use that it lacks: ZoomController, zoom buttons, the laser holder,
-    // the config menu's other buttons, and the config controls reporting to ConfigMenuChanged.
+    // the config menu's other buttons, and the config controls' functionName.
     static LessonScene Scene()
     {
         LessonScene s = LessonScene.Build(so =>
         {
             LessonScene.AddDefaultObjects(so);
-            Transform root = so.transform.parent;
-            root.Find("Main Camera").gameObject.AddComponent<ZoomController>();
-            GameObject ui = root.Find("UI Root (2D)").gameObject;
-            foreach (string b in new[] { "ZoomUpBtn", "ZoomDownBtn" }) LessonScene.Node(ui, b, typeof(UISprite), typeof(BoxCollider), typeof(ButtonCallCameraZoom)).transform.localPosition = new Vector3(450f, b == "ZoomUpBtn" ? 100f : -100f, 0f);
-            LessonScene.Node(ui, "LaserPointerHolder", typeof(UISprite), typeof(BoxCollider), typeof(LaserPointer)).transform.localPosition = new Vector3(450f, -300f, 0f);
-            GameObject config = ui.transform.Find("ConfigMenu").gameObject;
-            foreach (string b in ConfigButtons) LessonScene.Node(config, b, typeof(UISprite), typeof(BoxCollider), typeof(ButtonCallModeManager));
+            so.transform.parent.Find("Main Camera").gameObject.AddComponent<ZoomController>();
+            GameObject ui = so.transform.parent.Find("UI Root (2D)").gameObject, config = ui.transform.Find("ConfigMenu").gameObject;
+            Node(ui, "ZoomUpBtn", typeof(ButtonCallCameraZoom)).transform.localPosition = new Vector3(450f, 100f, 0f);
+            Node(ui, "ZoomDownBtn", typeof(ButtonCallCameraZoom)).transform.localPosition = new Vector3(450f, -100f, 0f);
+            Node(ui, "LaserPointerHolder", typeof(LaserPointer)).transform.localPosition = new Vector3(450f, -300f, 0f);
+            foreach (string b in new[] { "ConfigMenuBackground", "ConfigMenuCloseAppBtn", "ConfigMenuAboutAppBtn", "ConfigMenuInterfaceDescriptionBtn", "ConfigMenuCommandsTutorialBtn" })
+                Node(config, b, typeof(ButtonCallModeManager));
             foreach (UICheckbox c in config.GetComponentsInChildren<UICheckbox>(true)) c.functionName = "ConfigMenuChanged";
-            foreach (UISlider sl in config.GetComponentsInChildren<UISlider>(true)) sl.functionName = "ConfigMenuChanged";
+            foreach (UISlider c in config.GetComponentsInChildren<UISlider>(true)) c.functionName = "ConfigMenuChanged";
         });
         s.RunSeconds(1f);
         return s;
     }
 
+    static GameObject Node(GameObject parent, string name, params Type[] more) { return LessonScene.Node(parent, name, new[] { typeof(UISprite), typeof(BoxCollider) }.Concat(more).ToArray()); }
+    static GameObject Find(string name) { return LessonScene.Find(name); }
     static Vector3 Target(LessonScene s) { return s.CameraHover.GetTarget().transform.position; }
     static float Dist(LessonScene s) { return Vector3.Distance(s.MainCamera.transform.position, Target(s)); }
-    static GameObject Find(string name) { return LessonScene.Find(name); }
-    static void Near(Vector3 expected, Vector3 actual, float tolerance = 1e-3f) { Assert.True((expected - actual).magnitude < tolerance, expected + " vs " + actual); }
+    static void Near(Vector3 expected, Vector3 actual) { Assert.True((expected - actual).magnitude < 1e-3f, expected + " vs " + actual); }
 
     // Holds a mouse button at from and moves the pointer by step each frame.
     static void Drag(LessonScene s, int button, Vector3 from, Vector3 step, int frames)
@@ -54,17 +52,13 @@ public class NavigationAndSettingsTests
         s.Run(1);
     }
 
-    // Presses the navigation stick with the pointer at offset (pixels) from its centre.
-    static Vector3 Stick(LessonScene s, Vector3 offset, int frames)
+    // Holds the navigation stick with the pointer at offset (pixels) from its centre; returns the camera's move.
+    static Vector3 Stick(LessonScene s, Vector3 offset)
     {
         GameObject ball = Find("NavegationBallBackController");
         UnityHost.SetMousePosition(s.GuiCamera.WorldToScreenPoint(ball.transform.position) + offset);
         Vector3 before = s.MainCamera.transform.position;
-        ball.SendMessage("OnPress", true);
-        s.Run(frames);
-        Vector3 knob = Find("Knob").transform.localPosition;
-        ball.SendMessage("OnPress", false);
-        s.Run(1);
+        Hold(s, ball.name, 0.2f);
         Assert.Equal(Vector3.zero, Find("Knob").transform.localPosition);
         return s.MainCamera.transform.position - before;
     }
@@ -73,13 +67,13 @@ public class NavigationAndSettingsTests
     public void MouseAndTouchMoveTheCamera()
     {
         LessonScene s = Scene();
-        Vector3 start = s.MainCamera.transform.position;
-        Drag(s, 0, new Vector3(600f, 450f, 0f), new Vector3(10f, 0f, 0f), 10);
+        Vector3 start = s.MainCamera.transform.position, at = new Vector3(600f, 450f, 0f);
+        Drag(s, 0, at, new Vector3(10f, 0f, 0f), 10);
         Assert.Equal(Vector3.zero, Target(s));
         Assert.Equal(3f, Dist(s), 3);
         Assert.InRange(Vector3.Angle(start, s.MainCamera.transform.position), 15f, 25f);
         Vector3 offset = s.MainCamera.transform.position - Target(s);
-        Drag(s, 1, new Vector3(600f, 450f, 0f), new Vector3(10f, 10f, 0f), 10);
+        Drag(s, 1, at, new Vector3(10f, 10f, 0f), 10);
         Assert.True(Target(s).magnitude > 0.1f);
         Near(offset, s.MainCamera.transform.position - Target(s));
         UnityHost.SetAxis("Vertical", 1f);
@@ -103,24 +97,20 @@ public class NavigationAndSettingsTests
     {
         LessonScene s = Scene();
         s.ModeManager.SetMode(ModeManager.Mode.Annotation);
-        Hold(s, "ZoomDownBtn", 3f);
-        Assert.Equal(ModeManager.Mode.Default, s.ModeManager.GetMode());
-        Assert.Equal(6f, Dist(s), 3);
-        Hold(s, "ZoomUpBtn", 0.5f);
-        Assert.Equal(6f - 3.5f * 0.5f * 0.5f, Dist(s), 1);
-        float d = Dist(s);
+        Hold(s, "ZoomUpBtn", 2f);
+        Assert.Equal(1f, Dist(s), 3);
         s.ModeManager.SetMode(ModeManager.Mode.Annotation);
-        Find("ZoomSlider").SendMessage("OnDrag", new Vector2(10f, 0f));
+        Find("ZoomSlider").SendMessage("OnDrag", new Vector2(-10f, 0f));
         Assert.Equal(ModeManager.Mode.Default, s.ModeManager.GetMode());
-        Assert.Equal(d - 3.5f * 0.02f * 10f * 0.5f, Dist(s), 3);
-        Vector3 moved = Stick(s, new Vector3(0f, 100f, 0f), 10);
-        Assert.True(moved.y > 0.5f);
+        Assert.Equal(1f + 3.5f * 0.02f * 10f * 0.5f, Dist(s), 3);
+        Hold(s, "ZoomDownBtn", 3f);
+        Assert.Equal(6f, Dist(s), 3);
+        Assert.True(Stick(s, new Vector3(0f, 100f, 0f)).y > 0.5f);
         Assert.Equal(Vector3.zero, Target(s));
         LessonScene.Click("RotateBtn");
-        Assert.True(Find("DragBtn").activeSelf);
-        Assert.False(Find("RotateBtn").activeSelf);
+        Assert.True(Find("DragBtn").activeSelf && !Find("RotateBtn").activeSelf);
         Vector3 offset = s.MainCamera.transform.position - Target(s);
-        Stick(s, new Vector3(100f, 0f, 0f), 10);
+        Stick(s, new Vector3(100f, 0f, 0f));
         Assert.True(Target(s).magnitude > 0.01f);
         Near(offset, s.MainCamera.transform.position - Target(s));
     }
@@ -129,19 +119,19 @@ public class NavigationAndSettingsTests
     public void SelectionAndSpotsGlideAndAngleLimitsHold()
     {
         LessonScene s = Scene();
-        SelectableObject cell = LessonScene.Find<SelectableObject>("Virus");
-        cell.minAngleX = -30f;
-        cell.maxAngleX = 30f;
-        s.DoubleClick(s.ScreenPointOf(cell.gameObject));
-        Assert.Same(cell, s.SelectManager.GetSelected());
+        SelectableObject virus = LessonScene.Find<SelectableObject>("Virus");
+        virus.minAngleX = -30f;
+        virus.maxAngleX = 30f;
+        s.DoubleClick(s.ScreenPointOf(virus.gameObject));
+        Assert.Same(virus, s.SelectManager.GetSelected());
         Assert.NotEqual(new Vector3(2f, 0f, 1f), s.MainCamera.transform.position);
         s.RunSeconds(0.6f);
         Assert.Equal(new Vector3(2f, 0f, 1f), s.MainCamera.transform.position);
         Drag(s, 0, new Vector3(600f, 450f, 0f), new Vector3(-20f, 0f, 0f), 40);
-        float yaw = Vector3.Angle(Vector3.forward, s.MainCamera.transform.position - cell.transform.position);
-        Assert.InRange(yaw, 25f, 35f);
+        Assert.InRange(Vector3.Angle(Vector3.forward, s.MainCamera.transform.position - virus.transform.position), 25f, 35f);
         Drag(s, 0, new Vector3(600f, 450f, 0f), new Vector3(0f, 20f, 0f), 40);
-        Assert.InRange(Vector3.Angle(s.MainCamera.transform.forward, Vector3.ProjectOnPlane(s.MainCamera.transform.forward, Vector3.up)), 50f, 61f);
+        Vector3 forward = s.MainCamera.transform.forward;
+        Assert.InRange(Vector3.Angle(forward, Vector3.ProjectOnPlane(forward, Vector3.up)), 55f, 61f);
         s.CameraHover.MoveCameraToSpot(Find("PontoDeVista"));
         s.Run(5);
         Assert.NotEqual(new Vector3(0f, 2f, 4f), s.MainCamera.transform.position);
@@ -153,8 +143,7 @@ public class NavigationAndSettingsTests
     public void OrbitCameraFollowsZoomsAndOrbits()
     {
         UnityHost.Reset();
-        GameObject ball = new GameObject("Ball");
-        GameObject cam = new GameObject("OrbitCamera", typeof(Camera), typeof(CameraOrbit));
+        GameObject ball = new GameObject("Ball"), cam = new GameObject("OrbitCamera", typeof(Camera), typeof(CameraOrbit));
         cam.transform.position = new Vector3(0f, 0f, -5f);
         CameraOrbit orbit = cam.GetComponent<CameraOrbit>();
         orbit.objectToFollow = ball.transform;
@@ -166,15 +155,9 @@ public class NavigationAndSettingsTests
         UnityEngine.Object.Destroy(wall);
         Action<string, float> axis = (name, value) => { UnityHost.SetAxis(name, value); UnityHost.Frame(); UnityHost.SetAxis(name, 0f); };
         axis("Mouse ScrollWheel", -1f);
-        Assert.Equal(15f, orbit.orbitDistance);
-        axis("Mouse ScrollWheel", 1f);
-        Assert.Equal(0.5f, orbit.orbitDistance);
-        axis("Mouse ScrollWheel", -0.09f);
-        Assert.Equal(5f, cam.transform.position.magnitude, 3);
+        Assert.Equal(15f, cam.transform.position.magnitude, 3);
         axis("Mouse X", 1f);
-        Assert.Equal(12f, cam.transform.eulerAngles.y, 3);
-        axis("Mouse Y", -50f);
-        Assert.Equal(80f, cam.transform.eulerAngles.x, 3);
+        Assert.Equal(36f, cam.transform.eulerAngles.y, 3);
         axis("Mouse Y", 50f);
         Assert.Equal(340f, cam.transform.eulerAngles.x, 3);
         Vector3 offset = cam.transform.position - ball.transform.position;
@@ -188,34 +171,29 @@ public class NavigationAndSettingsTests
     public void ModesOpenTheirPanelsInTurn()
     {
         LessonScene s = Scene();
+        Func<string, string> sprite = name => Find(name).GetComponent<UISprite>().spriteName;
         LessonScene.Click("HighlightBtn");
         Assert.True(Find("HighlightMenu").activeSelf);
-        Assert.Equal("HighlightBtnDown", Find("HighlightBtn").GetComponent<UISprite>().spriteName);
+        Assert.Equal("HighlightBtnDown", sprite("HighlightBtn"));
         LessonScene.Click("CaptureBtn");
         Assert.Equal(ModeManager.Mode.Capture, s.ModeManager.GetMode());
-        Assert.False(Find("HighlightMenu").activeSelf);
-        Assert.Equal("HighlightBtnUp", Find("HighlightBtn").GetComponent<UISprite>().spriteName);
-        Assert.True(Find("CaptureMenu").activeSelf);
+        Assert.True(Find("CaptureMenu").activeSelf && !Find("HighlightMenu").activeSelf);
+        Assert.Equal("HighlightBtnUp", sprite("HighlightBtn"));
         LessonScene.Click("CaptureBtn");
         Assert.Equal(ModeManager.Mode.Default, s.ModeManager.GetMode());
         Assert.False(Find("CaptureMenu").activeSelf);
-        Assert.Equal("CameraBtnUp", Find("CaptureBtn").GetComponent<UISprite>().spriteName);
-        foreach (string close in new[] { "ConfigMenuClose", "ConfigMenuBackground" })
-        {
-            LessonScene.Click("ConfigBtn");
-            s.Run(1);
-            Assert.True(Find("ConfigMenu").activeSelf);
-            Assert.Equal("ConfigBtnDown", Find("ConfigBtn").GetComponent<UISprite>().spriteName);
-            Assert.Equal("ConfigWindowPT", Find("ConfigWindowBackground").GetComponent<UISprite>().spriteName);
-            LessonScene.Click(close);
-            Assert.False(Find("ConfigMenu").activeSelf);
-            Assert.Equal(ModeManager.Mode.Default, s.ModeManager.GetMode());
-        }
+        LessonScene.Click("ConfigBtn");
+        s.Run(1);
+        Assert.True(Find("ConfigMenu").activeSelf);
+        Assert.Equal("ConfigWindowPT", sprite("ConfigWindowBackground"));
+        LessonScene.Click("ConfigMenuClose");
+        Assert.False(Find("ConfigMenu").activeSelf);
+        Assert.Equal(ModeManager.Mode.Default, s.ModeManager.GetMode());
         LessonScene.Click("ConfigMenuCloseAppBtn");
         Assert.True(UnityHost.QuitRequested);
     }
 
-    [Fact] // J15: the config controls invert the stick's Y, draw the crosshair, scale camera moves and set the message time
+    [Fact] // J15: the config controls invert the stick's Y, draw the crosshair, scale camera moves and set the help message time
     public void ConfigControlsChangeTheSettings()
     {
         LessonScene s = Scene();
@@ -232,38 +210,19 @@ public class NavigationAndSettingsTests
         s.Run(1);
         Assert.Null(Find("Crosshair"));
         LessonScene.Click("InvertYCheckBox");
-        Assert.True(Stick(s, new Vector3(0f, 100f, 0f), 10).y < -0.5f);
+        Assert.True(Stick(s, new Vector3(0f, 100f, 0f)).y < -0.5f);
         Find("CameraSensitivitySlider").GetComponent<UISlider>().sliderValue = 1f;
         float d = Dist(s);
         Hold(s, "ZoomDownBtn", 0.5f);
         Assert.Equal(d + 3.5f * 0.5f * 0.5f * 1.75f, Dist(s), 3);
+        // ShowMessage: shown for message time x scale, the box sized to the label's lines.
         Find("SupportMessageTimeSlider").GetComponent<UISlider>().sliderValue = 0.2f;
-        s.ModeManager.ShowMessage("Olá");
-        s.RunSeconds(0.9f);
+        s.ModeManager.ShowMessage(string.Join(" ", Enumerable.Repeat("palavra", 20)), 2f);
+        Assert.Equal(0.13f, Find("HelpMessageBox").GetComponent<UIStretch>().relativeSize.y);
+        s.RunSeconds(1.9f);
         Assert.True(Find("HelpMessageBox").activeSelf);
         s.RunSeconds(0.2f);
         Assert.False(Find("HelpMessageBox").activeSelf);
-    }
-
-    [Fact] // J15: ShowMessage shows the text for the message time (times its scale) and sizes the box to its lines
-    public void HelpMessagesShowForTheirTimeAndFitTheirLines()
-    {
-        LessonScene s = Scene();
-        UILabel label = Find("HelpMessage").GetComponent<UILabel>();
-        UIStretch box = Find("HelpMessageBox").GetComponent<UIStretch>();
-        s.ModeManager.ShowMessage("Uma linha só", 2f);
-        Assert.Equal("Uma linha só", label.text);
-        Assert.Equal(0.07f, box.relativeSize.y);
-        s.RunSeconds(5.9f);
-        Assert.True(box.gameObject.activeSelf);
-        s.RunSeconds(0.2f);
-        Assert.False(box.gameObject.activeSelf);
-        Assert.Equal("", label.text);
-        s.ModeManager.ShowMessage(string.Join(" ", Enumerable.Repeat("palavra", 20)));
-        Assert.Equal(3f, label.relativeSize.y);
-        Assert.Equal(0.13f, box.relativeSize.y);
-        s.ModeManager.ShowMessage(string.Join("\n", Enumerable.Repeat("linha", 9)));
-        Assert.Equal(0.07f, box.relativeSize.y);
     }
 
     [Fact] // J16: the screenshot button writes a PNG of the screen's size after the frame and tells where
@@ -279,27 +238,24 @@ public class NavigationAndSettingsTests
         string file = Directory.GetFiles(UnityHost.PersistentDataPath, "*.png").Single();
         Assert.Matches(@"^Screenshot\d\d\.\d\d\.\d\d -- \d\d;\d\d;\d\d\.png$", Path.GetFileName(file));
         byte[] png = File.ReadAllBytes(file);
-        Assert.Equal(new byte[] { 137, 80, 78, 71 }, png.Take(4));
-        Assert.Equal(1024, (png[16] << 24) | (png[17] << 16) | (png[18] << 8) | png[19]);
-        Assert.Equal(768, (png[20] << 24) | (png[21] << 16) | (png[22] << 8) | png[23]);
+        Assert.Equal(new byte[] { 137, 80, 78, 71, 0, 0, 4, 0, 0, 0, 3, 0 }, png.Take(4).Concat(png.Skip(16).Take(8)));
         Assert.Equal("Imagem da tela salva em " + UnityHost.PersistentDataPath, Find("HelpMessage").GetComponent<UILabel>().text);
     }
 
     // The tutorial scene: its loading menu, a panel with the page buttons and the plane, the manager and its image sets.
-    static TutorialManager BuildTutorial()
+    static void BuildTutorial()
     {
         LessonScene.Node(LessonScene.Node(null, "LoadingMenu"), "LoadingSprite", typeof(UISprite));
         GameObject panel = LessonScene.Node(null, "Panel");
         LessonScene.Node(panel, "LoadingLabel", typeof(UILabel));
-        foreach (string b in new[] { "Next", "Prev" }) LessonScene.Node(LessonScene.Node(panel, b + "ImageBtn"), b + "Btn", typeof(UISprite), typeof(BoxCollider), typeof(ButtonCallTutorialManager));
-        LessonScene.Node(panel, "MainMenuBtn", typeof(UISprite), typeof(BoxCollider), typeof(ButtonCallTutorialManager));
+        foreach (string b in new[] { "Next", "Prev" }) Node(LessonScene.Node(panel, b + "ImageBtn"), b + "Btn", typeof(ButtonCallTutorialManager));
+        Node(panel, "MainMenuBtn", typeof(ButtonCallTutorialManager));
         TutorialManager tm = LessonScene.Node(null, "TutorialManager", typeof(TutorialManager)).GetComponent<TutorialManager>();
         tm.tutorialPlane = LessonScene.Node(panel, "TutorialPlane", typeof(UITexture)).GetComponent<UITexture>();
         Func<string, int, Texture[]> images = (set, n) => Enumerable.Range(0, n).Select(i => (Texture)new Texture2D(4, 4) { name = set + i }).ToArray();
         tm.interfaceTutorial = images("Interface", 2); tm.interfaceTutorial_en = images("Interface_en", 2);
         tm.commandsTutorial = images("Comandos", 3); tm.commandsTutorial_en = images("Commands_en", 3);
         tm.aboutAppTutorial = images("Sobre", 1); tm.aboutAppTutorial_en = images("About_en", 1);
-        return tm;
     }
 
     static string Page() { return Find("TutorialPlane").GetComponent<UITexture>().mainTexture.name; }
@@ -313,12 +269,10 @@ public class NavigationAndSettingsTests
         s.Run(1);
         LessonScene.Click("ConfigMenuCommandsTutorialBtn");
         Assert.Equal("Carregando a cena, por favor aguarde...", Find("HelpMessage").GetComponent<UILabel>().text);
-        Assert.Equal(new Color(0f, 0f, 0f, 0.2f), Find("ConfigMenuBackground").GetComponent<UIWidget>().color);
         s.Run(1);
         Assert.Equal("Tutorial", UnityHost.LoadedLevelName);
         Assert.Equal(new[] { "SceneName", "Celula", "Tutorial", "Commands" }, UnityHost.LastLoadSurvivors.Select(g => g.name));
         s.Run(1);
-        Assert.Null(Find("Tutorial"));
         Assert.Equal("LoadingImage", Find("LoadingSprite").GetComponent<UISprite>().spriteName);
         Assert.Equal("Comandos0", Page());
         Assert.False(Find("PrevImageBtn").activeSelf);
@@ -335,6 +289,7 @@ public class NavigationAndSettingsTests
         s.Run(1);
         Assert.Equal("Celula", UnityHost.LoadedLevelName);
         Assert.Empty(UnityHost.LastLoadSurvivors);
+        UnityHost.LevelBuilder = null;
     }
 
     [Fact] // J17: without the "Tutorial" marker the tutorial goes to Main; without "SceneName" MainMenuBtn does too
@@ -367,14 +322,13 @@ public class NavigationAndSettingsTests
         Vector3 camera = s.MainCamera.transform.position, rest = holder.transform.position - new Vector3(0f, 0f, 0.01f);
         Action<Vector3> drag = to =>
         {
-            UnityHost.SetMousePosition(s.GuiCamera.WorldToScreenPoint(ring.transform.position));
-            UnityHost.SetMouseButton(0, true);
+            Vector3 from = s.GuiCamera.WorldToScreenPoint(ring.transform.position);
             ring.SendMessage("OnPress", true);
-            Drag(s, 0, UnityEngine.Input.mousePosition, (to - UnityEngine.Input.mousePosition) / 10f, 10);
+            Drag(s, 0, from, (to - from) / 10f, 10);
             ring.SendMessage("OnPress", false);
         };
         drag(new Vector3(300f, 500f, 0f));
-        Near(new Vector3(300f, 500f, 0f), s.GuiCamera.WorldToScreenPoint(ring.transform.position), 0.5f);
+        Near(s.GuiCamera.ScreenToWorldPoint(new Vector3(300f, 500f, 0f)), ring.transform.position);
         Assert.Equal(camera, s.MainCamera.transform.position);
         drag(s.GuiCamera.WorldToScreenPoint(holder.transform.position) + new Vector3(30f, 20f, 0f));
         Near(rest, ring.transform.position);

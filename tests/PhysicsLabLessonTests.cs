@@ -48,7 +48,7 @@ public class PhysicsLabLessonTests
         {
             for (int i = 0; i < Labs.Length; i++)
             {
-                GameObject r = Sel(Go("SceneObjects"), Labs[i][0], 3f * i - 15f, 0.1f).gameObject;
+                GameObject r = Sel(Go("SceneObjects"), Labs[i][0], 0f, 0.1f).gameObject;
                 r.transform.localPosition = new Vector3(3f * i - 15f, 0f, -20f);
                 if (Labs[i][2] != "") Anim(r, Labs[i][2].Split(','));
                 string f = Labs[i][1];
@@ -75,7 +75,7 @@ public class PhysicsLabLessonTests
     }
 
     string[] Shown() { return Labs.Select(l => l[0]).Where(n => Go(n).activeSelf).ToArray(); }
-    AnimatorControl Ctrl(string field) { return Go(Root(field)).GetComponent<AnimatorControl>(); }
+    AnimatorControl Ctrl(string field) { return Go(Root(field)).GetComponentsInChildren<AnimatorControl>(true)[0]; }
     void Step(int part, int step) { scene.TopicManager.SelectStep(0, part, step); scene.Run(1); }
 
     [Fact] // J31: a double click on a part opens its experiment's first step; each part shows its experiment alone, on the animation bar, the camera gliding to it, its parts highlighted
@@ -93,18 +93,25 @@ public class PhysicsLabLessonTests
         Assert.Equal(Go(Root("motor")).transform.position + Vector3.forward, scene.MainCamera.transform.position);
         Assert.Equal(new[] { "red", "green", "blue", "blue" }, new[] { "Ima", "FioMotor", "Pilha01", "Pilha02" }.Select(n => Hl(In(Root("motor"), n))));
         Assert.Equal(new Vector3(5f, 5f, 5f), In(Root("motor"), "GigaCube").transform.localScale);
+        Assert.Contains("Ímã, fio e pilhas formam um motor simples.", UnityHost.AllGameObjects.Where(g => g.name == "Description" && g.activeInHierarchy).Select(g => g.GetComponent<UILabel>().text));
+
+        LessonScene.Click("PrevTopicBtn");
+        scene.RunSeconds(0.6f);
+        Assert.Equal(new[] { Root("circuitoChave"), Root("seccaoFio") }, Shown());
+        Assert.Equal("On", Ctrl("circuitoChave").currentAnimation().name);
+        Assert.Equal(Go(Root("seccaoFio")).transform.position + Vector3.forward, scene.MainCamera.transform.position);
 
         Step(0, 0);
         Assert.Equal(new[] { Root("raiosGama") }, Shown());
         Assert.Equal("-", Hl(ima));
         Assert.Equal(new[] { "yellow", "green", "red", "blue" }, new[] { "CaixaChumbo", "PlacaFotografica", "PlacaNegativa", "PlacaPositiva" }.Select(n => Hl(In(Root("raiosGama"), n))));
         Assert.True(Ctrl("raiosGama").IsPlaying());
-
-        Step(4, 2);
-        Assert.Equal(new[] { Root("circuitoChave"), Root("seccaoFio") }, Shown());
-        Assert.Equal("On", Ctrl("circuitoChave").currentAnimation().name);
-        scene.RunSeconds(0.6f);
-        Assert.Equal(Go(Root("seccaoFio")).transform.position + Vector3.forward, scene.MainCamera.transform.position);
+        foreach (string f in new[] { "10estatica2", "12estatica", "20pendulo", "30eletroscopio", "40circuitoChave", "70eletrolise", "80bussola" })
+        {
+            Step(f[0] - '0', f[1] - '0');
+            Assert.Equal(new[] { Root(f.Substring(2)) }, Shown());
+            Assert.Same(Ctrl(f.Substring(2)), scene.AnimationManager.GetAnimator());
+        }
     }
 
     [Fact] // J31 rule: while an experiment plays, Update follows its clip time (gamma pause near 3 s, charges at half the clip, electrolysis cube from 4 s, rheostat lamp after 3 s)
@@ -138,5 +145,86 @@ public class PhysicsLabLessonTests
         Assert.Equal(0f, lamp.intensity);
         scene.RunSeconds(1f);
         Assert.InRange(lamp.intensity, 0.5f, 2f);
+    }
+
+    [Fact] // J31 rule: a wire-section particle hides inside a cube's bounds, else shows as its mark says; emitInsideBounds ignores the cubes
+    public void WireSectionParticleHidesInsideCubes()
+    {
+        UnityHost.Reset();
+        GameObject wire = new GameObject("SeccaoFio");
+        AnimatorControl clip = Anim(wire, "Cone:2");
+        GameObject cube = Node(null, "Cube", typeof(MeshRenderer));
+        SeccaoFioParticle p = Node(wire, "Particula", typeof(MeshRenderer), typeof(SeccaoFioParticle)).GetComponent<SeccaoFioParticle>();
+        p.animatorControl = clip;
+        p.cube = new List<GameObject> { cube };
+        p.marks = new List<SeccaoParticleMark> { new SeccaoParticleMark { startTime = 0f, endTime = 1000f, rendererActive = true } };
+        UnityHost.Frame();
+        Assert.False(p.renderer.enabled);
+        clip.Play();
+        p.transform.position = new Vector3(3f, 0f, 0f);
+        UnityHost.RunFrames(3);
+        Assert.True(p.renderer.enabled);
+        p.transform.position = new Vector3(0.5f, 0f, 0f);
+        UnityHost.Frame();
+        Assert.False(p.renderer.enabled);
+        p.emitInsideBounds = true;
+        UnityHost.Frame();
+        Assert.True(p.renderer.enabled);
+        Assert.Empty(UnityHost.LoggedExceptions);
+    }
+
+    [Fact] // J32: Initialize puts experiment 0 on the table paused; each step selects its experiment alone, plays its part (paused shortly where asked), selects its detail and lights its highlights
+    public void ElectromagnetismLaboratory()
+    {
+        string[] clips = { "Clip", "TurningOn:2,Loop:2", "Start:2,Bolhas:2", "StartLoop:2,MagnetMove:2,SlowMoLoop:2,LoopFinal:2" };
+        int[] firstHighlight = { 0, 4, 7, 12, 15 };
+        scene = LessonScene.Build<LaboratorioEletromagnetismoUniqueManager>(so => { }, m =>
+        {
+            m.experiments = Enumerable.Range(0, 4).Select(i => Sel(Go("SceneObjects"), "Experimento" + i, 3f * i)).ToList();
+            m.experiments.ForEach(e => Anim(e.gameObject, clips[m.experiments.IndexOf(e)].Split(',')));
+            m.details = new List<SelectableObject> { Sel(Go("SceneObjects"), "Detalhe", -3f) };
+            m.highlights = Enumerable.Range(0, 15).Select(h => Sel(m.experiments.Single(e => h < firstHighlight[m.experiments.IndexOf(e) + 1] && h >= firstHighlight[m.experiments.IndexOf(e)]).gameObject,
+                h == 9 ? "baciaEletrolise" : h == 13 ? "FioMotor" : "Destaque" + h, 0.4f * h)).ToList();
+        });
+        LaboratorioEletromagnetismoUniqueManager lab = (LaboratorioEletromagnetismoUniqueManager)scene.Lesson;
+        scene.RunSeconds(0.1f);
+        Assert.InRange(lab.experiments[0].animation["Clip"].time, 0.005f, 0.007f);
+        foreach (string row in new[] { ":0:Clip False:Experimento0:", "000:0:Clip False:Experimento0:ybrg", "101:1:TurningOn False:Experimento1:----brg", "103:1:Loop True:Detalhe:",
+            "120:2:Start False:Experimento2:-------ypgrb", "122:2:Start True:baciaEletrolise:", "230:3:StartLoop False:Experimento3:------------rgb", "232:3:MagnetMove True:Experimento3:",
+            "233:3:SlowMoLoop True:Experimento3:", "234:3:LoopFinal True:Experimento3:" })
+        {
+            string[] c = row.Split(':');
+            if (c[0] != "") lab.StepWasSelected(c[0][0] - '0', c[0][1] - '0', c[0][2] - '0');
+            scene.RunSeconds(0.1f);
+            AnimatorControl a = lab.experiments[int.Parse(c[1])].GetComponent<AnimatorControl>();
+            Assert.Equal(c[2], a.currentAnimation().name + " " + a.IsPlaying());
+            Assert.Equal(new[] { "Experimento" + c[1] }, lab.experiments.Where(e => e.gameObject.activeSelf).Select(e => e.name));
+            Assert.Equal(c[3], scene.SelectManager.selected.name);
+            Assert.Equal(c[3] == "Detalhe", lab.details[0].gameObject.activeSelf);
+            Assert.Equal(c[4].PadRight(15, '-'), string.Concat(lab.highlights.Select(h => Hl(h.gameObject)[0])));
+        }
+    }
+
+    [Fact] // J33: steps 0-9 of lesson 0, part 0 show set-up 0-9 alone with its Portuguese label; other steps leave the table
+    public void Collisions()
+    {
+        scene = LessonScene.Build<ColisoesUniqueManager>(so => { }, m =>
+        {
+            m.snooker = Node(Go("SceneObjects"), "Sinuca", typeof(SnookerBehaviour)).GetComponent<SnookerBehaviour>();
+            m.snooker.setups = Enumerable.Range(0, 10).Select(i => Node(m.snooker.gameObject, "Situacao" + i)).ToList();
+            m.snooker.labels3D_pt = m.snooker.setups.Select(s => Node(s, "Rotulo_pt")).ToList();
+            m.snooker.labels3D_en = m.snooker.setups.Select(s => Node(s, "Rotulo_en")).ToList();
+            m.snooker.labels3D_pt.ForEach(l => l.SetActive(false));
+        });
+        SnookerBehaviour sb = ((ColisoesUniqueManager)scene.Lesson).snooker;
+        for (int i = 0; i < 10; i++)
+        {
+            scene.Lesson.StepWasSelected(0, 0, i);
+            scene.Run(1);
+            Assert.Equal(new[] { "Situacao" + i }, sb.setups.Where(s => s.activeSelf).Select(s => s.name));
+            Assert.Equal(new[] { "Rotulo_pt" }, sb.setups[i].GetComponentsInChildren<Transform>().Skip(1).Select(t => t.name));
+        }
+        scene.Lesson.StepWasSelected(0, 1, 0);
+        Assert.Equal(new[] { "Situacao9" }, sb.setups.Where(s => s.activeSelf).Select(s => s.name));
     }
 }

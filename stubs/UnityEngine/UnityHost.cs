@@ -64,6 +64,7 @@ namespace UnityEngine
             LoadedLevel = 0;
             LoadedLevelName = "";
             LastLoadSurvivors = new GameObject[0];
+            LevelBuilder = null;
             LoggedExceptions.Clear();
             ResetHostState();
         }
