@@ -27,7 +27,6 @@ namespace UnityEngine
         public float length { get; set; }
         public float frameRate { get; set; } = 60f;
         public WrapMode wrapMode { get; set; }
-        public bool legacy { get; set; }
 
         public AnimationEvent[] events
         {
@@ -92,8 +91,6 @@ namespace UnityEngine
 
         public IEnumerator GetEnumerator() { return m_States.ToArray().GetEnumerator(); }
 
-        public int GetClipCount() { return m_States.Count; }
-
         public bool isPlaying { get { return m_States.Exists(s => s.enabled); } }
 
         public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
@@ -103,10 +100,6 @@ namespace UnityEngine
             m_States.RemoveAll(s => s.name == newName);
             m_States.Add(new AnimationState(newName, clip, m_WrapMode));
         }
-
-        public void RemoveClip(AnimationClip clip) { m_States.RemoveAll(s => s.clip == clip); }
-
-        public void RemoveClip(string clipName) { m_States.RemoveAll(s => s.name == clipName); }
 
         public AnimationClip GetClip(string name) { AnimationState s = this[name]; return s != null ? s.clip : null; }
 
@@ -132,9 +125,6 @@ namespace UnityEngine
             return true;
         }
 
-        /// No fading: nothing is drawn, so the switch is immediate.
-        public void CrossFade(string animation, float fadeLength = 0.3f, PlayMode mode = PlayMode.StopSameLayer) { Play(animation, mode); }
-
         /// Starts the state alongside the others at the target weight.
         public void Blend(string animation, float targetWeight = 1f, float fadeLength = 0.3f)
         {
@@ -145,15 +135,6 @@ namespace UnityEngine
         }
 
         public void Stop() { foreach (AnimationState s in m_States) StopState(s); }
-
-        public void Stop(string name) { AnimationState s = this[name]; if (s != null) StopState(s); }
-
-        public void Rewind() { foreach (AnimationState s in m_States) s.time = 0f; }
-
-        public void Rewind(string name) { AnimationState s = this[name]; if (s != null) s.time = 0f; }
-
-        /// Nothing is posed from curves, so sampling has nothing to apply.
-        public void Sample() {}
 
         static void StopState(AnimationState s) { s.enabled = false; s.time = 0f; }
 

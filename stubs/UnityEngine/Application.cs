@@ -20,7 +20,6 @@ namespace UnityEngine
 
     public sealed class Application
     {
-        public static int loadedLevel { get { return UnityHost.LoadedLevel; } }
         public static string loadedLevelName { get { return UnityHost.LoadedLevelName; } }
         public static RuntimePlatform platform { get { return UnityHost.Platform; } }
 

@@ -11,10 +11,7 @@ namespace UnityEngine
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
         public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
-        public float depth { get; set; }
         public int cullingMask { get; set; } = -1;
-        public Color backgroundColor { get; set; } = new Color(0.192f, 0.302f, 0.475f, 0f);
 
         /// Normalized viewport rectangle on the screen.
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
@@ -29,17 +26,12 @@ namespace UnityEngine
             }
         }
 
-        public int pixelWidth { get { return (int)pixelRect.width; } }
-        public int pixelHeight { get { return (int)pixelRect.height; } }
-
-        /// Width over height of the viewport unless set; ResetAspect returns to that.
+        /// Width over height of the viewport unless set.
         public float aspect
         {
             get { if (m_Aspect > 0f) return m_Aspect; Rect p = pixelRect; return p.height > 0f ? p.width / p.height : 1f; }
             set { m_Aspect = value; }
         }
-
-        public void ResetAspect() { m_Aspect = -1f; }
 
         /// The first enabled camera on an active object tagged "MainCamera".
         public static Camera main

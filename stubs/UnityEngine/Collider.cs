@@ -112,7 +112,6 @@ namespace UnityEngine
     public sealed class MeshCollider : Collider
     {
         public Mesh sharedMesh { get; set; }
-        public bool convex { get; set; }
 
         /// The mesh's bounds (sharedMesh, else the MeshFilter's), or a unit box at the position.
         internal override Bounds WorldBounds()

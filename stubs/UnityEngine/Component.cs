@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Component, Behaviour and MonoBehaviour (lifecycle, coroutines, Invoke).
+// Stand-in for the Unity engine: Component, Behaviour and MonoBehaviour (lifecycle, coroutines).
 using System;
 using System.Collections;
 
@@ -11,41 +11,24 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return m_GameObject; } }
         public Transform transform { get { return ReferenceEquals(m_GameObject, null) ? null : m_GameObject.transform; } }
-        public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
 
         internal override string EngineGetName() { return ReferenceEquals(m_GameObject, null) ? base.EngineGetName() : m_GameObject.name; }
         internal override void EngineSetName(string value) { if (ReferenceEquals(m_GameObject, null)) base.EngineSetName(value); else m_GameObject.name = value; }
 
         public Renderer renderer { get { return m_GameObject.renderer; } }
         public Animation animation { get { return m_GameObject.animation; } }
-        public Collider collider { get { return m_GameObject.collider; } }
         public Camera camera { get { return m_GameObject.camera; } }
         public Rigidbody rigidbody { get { return m_GameObject.rigidbody; } }
 
-        public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
         public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
-        public Component[] GetComponents(Type type) { return m_GameObject.GetComponents(type); }
-        public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
-        public Component GetComponentInChildren(Type type) { return m_GameObject.GetComponentInChildren(type); }
         public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
-        public Component[] GetComponentsInChildren(Type type) { return m_GameObject.GetComponentsInChildren(type, false); }
         public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return m_GameObject.GetComponentsInChildren(type, includeInactive); }
         public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
 
         public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, SendMessageOptions options) { m_GameObject.SendMessage(methodName, options); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessage(methodName, value, options); }
-        public void BroadcastMessage(string methodName) { m_GameObject.BroadcastMessage(methodName); }
-        public void BroadcastMessage(string methodName, object value) { m_GameObject.BroadcastMessage(methodName, value); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { m_GameObject.BroadcastMessage(methodName, options); }
-        public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.BroadcastMessage(methodName, value, options); }
-        public void SendMessageUpwards(string methodName) { m_GameObject.SendMessageUpwards(methodName); }
-        public void SendMessageUpwards(string methodName, object value) { m_GameObject.SendMessageUpwards(methodName, value); }
-        public void SendMessageUpwards(string methodName, SendMessageOptions options) { m_GameObject.SendMessageUpwards(methodName, options); }
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessageUpwards(methodName, value, options); }
 
         /// <summary>Engine hook run each frame after FixedUpdate (for a Behaviour only when enabled).</summary>
         internal virtual void EngineFixedStep(float fixedDeltaTime) { }
@@ -119,11 +102,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) { return UnityHost.StartCoroutine(this, routine); }
 
-        public void StopCoroutine(IEnumerator routine) { UnityHost.StopCoroutines(this, routine); }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) UnityHost.StopCoroutine(routine); }
         public void StopAllCoroutines() { UnityHost.StopCoroutines(this, null); }
-
-        public void Invoke(string methodName, float time) { UnityHost.AddInvoke(this, methodName, time); }
 
         public static void print(object message) { Debug.Log(message); }
     }

@@ -26,8 +26,6 @@ namespace UnityEngine
 
         public static void FocusControl(string name) { focused = name; }
 
-        public static string GetNameOfFocusedControl() { return focused ?? string.Empty; }
-
         static string Edit(string kind, string text)
         {
             if (typed != null) { text = typed; typed = null; }

@@ -3,10 +3,5 @@ namespace UnityEngine
 {
     public class GUIElement : Behaviour {}
 
-    public sealed class GUIText : GUIElement
-    {
-        public string text { get; set; } = "";
-        public Material material { get; set; }
-        public Color color { get; set; } = Color.white;
-    }
+    public sealed class GUIText : GUIElement {}
 }

@@ -12,8 +12,6 @@ namespace UnityEngine
         readonly Transform m_Transform;
         string m_Tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, true) { }
 
         public GameObject(string name, params Type[] components) : this(name, true)
@@ -169,38 +167,11 @@ namespace UnityEngine
 
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             if (!UnityHost.Deliver(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-
-        public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
-        {
-            bool received = UnityHost.Deliver(this, methodName, value);
-            foreach (Transform t in m_Transform.EngineDescendants())
-                if (t.m_GameObject.activeInHierarchy && UnityHost.Deliver(t.m_GameObject, methodName, value)) received = true;
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-        }
-
-        public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
-
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-        {
-            bool received = false;
-            for (Transform t = m_Transform; t != null; t = t.m_Parent)
-                if (UnityHost.Deliver(t.m_GameObject, methodName, value)) received = true;
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessageUpwards " + methodName + " has no receiver!");
         }
 
         public static GameObject Find(string name)

@@ -23,7 +23,6 @@ namespace UnityEngine
         readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
         readonly Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
         readonly Dictionary<string, Vector2> m_Offsets = new Dictionary<string, Vector2>();
-        readonly Dictionary<string, Vector2> m_Scales = new Dictionary<string, Vector2>();
         internal Renderer m_Owner; // the renderer whose own instance this is
 
         public Shader shader { get; set; }
@@ -46,13 +45,10 @@ namespace UnityEngine
             m_Floats = new Dictionary<string, float>(source.m_Floats);
             m_Textures = new Dictionary<string, Texture>(source.m_Textures);
             m_Offsets = new Dictionary<string, Vector2>(source.m_Offsets);
-            m_Scales = new Dictionary<string, Vector2>(source.m_Scales);
         }
 
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-        public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
-        public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
 
         public bool HasProperty(string propertyName)
         {
@@ -61,13 +57,9 @@ namespace UnityEngine
 
         public void SetColor(string propertyName, Color color) { m_Colors[propertyName] = color; }
         public Color GetColor(string propertyName) { Color c; return m_Colors.TryGetValue(propertyName, out c) ? c : new Color(0f, 0f, 0f, 0f); }
-        public void SetFloat(string propertyName, float value) { m_Floats[propertyName] = value; }
-        public float GetFloat(string propertyName) { float f; return m_Floats.TryGetValue(propertyName, out f) ? f : 0f; }
         public void SetTexture(string propertyName, Texture texture) { m_Textures[propertyName] = texture; }
         public Texture GetTexture(string propertyName) { Texture t; return m_Textures.TryGetValue(propertyName, out t) ? t : null; }
         public void SetTextureOffset(string propertyName, Vector2 offset) { m_Offsets[propertyName] = offset; }
         public Vector2 GetTextureOffset(string propertyName) { Vector2 v; return m_Offsets.TryGetValue(propertyName, out v) ? v : Vector2.zero; }
-        public void SetTextureScale(string propertyName, Vector2 scale) { m_Scales[propertyName] = scale; }
-        public Vector2 GetTextureScale(string propertyName) { Vector2 v; return m_Scales.TryGetValue(propertyName, out v) ? v : Vector2.one; }
     }
 }

@@ -12,19 +12,11 @@ namespace UnityEngine
         internal MeshFilter m_Owner; // the filter whose own copy this is
 
         public Bounds bounds { get; set; }
-        public int vertexCount { get { return m_Vertices.Length; } }
 
         // Unity recalculates the bounds when vertices are assigned.
         public Vector3[] vertices { get { return (Vector3[])m_Vertices.Clone(); } set { m_Vertices = (Vector3[])value.Clone(); RecalculateBounds(); } }
-        public Vector3[] normals { get { return (Vector3[])m_Normals.Clone(); } set { m_Normals = (Vector3[])value.Clone(); } }
         public Vector2[] uv { get { return (Vector2[])m_Uv.Clone(); } set { m_Uv = (Vector2[])value.Clone(); } }
         public int[] triangles { get { return (int[])m_Triangles.Clone(); } set { m_Triangles = (int[])value.Clone(); } }
-
-        public void Clear()
-        {
-            m_Vertices = new Vector3[0]; m_Normals = new Vector3[0]; m_Uv = new Vector2[0]; m_Triangles = new int[0];
-            bounds = new Bounds();
-        }
 
         public void RecalculateBounds()
         {

@@ -17,8 +17,6 @@ namespace UnityEngine
         internal virtual string EngineGetName() { return m_Name; }
         internal virtual void EngineSetName(string value) { m_Name = value; }
 
-        public int GetInstanceID() { return m_InstanceId; }
-
         public override string ToString() { return IsNull(this) ? "null" : name + " (" + GetType().FullName + ")"; }
 
         internal static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.m_Destroyed; }
@@ -68,11 +66,6 @@ namespace UnityEngine
         public static Object Instantiate(Object original)
         {
             return InstantiateInternal(original, false, Vector3.zero, Quaternion.identity);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return InstantiateInternal(original, true, position, rotation);
         }
 
         internal Object EngineShallowClone()

@@ -28,18 +28,12 @@ namespace UnityEngine
         public float startSize { get; set; } = 1f;
         public Color startColor { get; set; } = Color.white;
 
-        public bool isPlaying { get { return m_Playing && !m_Paused; } }
-        public bool isPaused { get { return m_Paused; } }
         public int particleCount { get { return m_Particles.Count; } }
 
         public void Play() { m_Controlled = true; m_Playing = true; m_Paused = false; }
 
         /// Stops emitting; particles already out live on.
         public void Stop() { m_Controlled = true; m_Playing = false; m_Paused = false; }
-
-        public void Pause() { m_Controlled = true; m_Paused = true; }
-
-        public void Clear() { m_Particles.Clear(); }
 
         /// Copies the live particles into the array, at most its length; returns how many.
         public int GetParticles(Particle[] particles)

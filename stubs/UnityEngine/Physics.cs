@@ -8,26 +8,8 @@ namespace UnityEngine
     {
         public const int IgnoreRaycastLayer = 1 << 2;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = ~0;
 
         public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            RaycastHit hit;
-            return Raycast(new Ray(origin, direction), out hit, distance, layerMask);
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            return Raycast(new Ray(origin, direction), out hitInfo, distance, layerMask);
-        }
-
-        public static bool Raycast(Ray ray, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            RaycastHit hit;
-            return Raycast(ray, out hit, distance, layerMask);
-        }
 
         /// The nearest hit among the enabled colliders of active objects on the masked layers.
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
@@ -35,11 +17,6 @@ namespace UnityEngine
             RaycastHit[] hits = RaycastAll(ray, distance, layerMask);
             hitInfo = hits.Length > 0 ? hits[0] : new RaycastHit();
             return hits.Length > 0;
-        }
-
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            return RaycastAll(new Ray(origin, direction), distance, layerMask);
         }
 
         /// Every hit, nearest first; a collider holding the ray's origin is not hit, as in Unity.
@@ -53,12 +30,6 @@ namespace UnityEngine
             }
             hits.Sort((a, b) => a.distance.CompareTo(b.distance));
             return hits.ToArray();
-        }
-
-        public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers)
-        {
-            RaycastHit hit;
-            return Linecast(start, end, out hit, layerMask);
         }
 
         public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers)
@@ -99,19 +70,11 @@ namespace UnityEngine
         public float distance { get; set; }
         public Collider collider { get; internal set; }
         public Transform transform { get { return collider != null ? collider.transform : null; } }
-        public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
     }
 
     public struct LayerMask
     {
         static readonly string[] s_BuiltIn = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI" };
-
-        int m_Mask;
-
-        public int value { get { return m_Mask; } set { m_Mask = value; } }
-
-        public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
-        public static implicit operator LayerMask(int intVal) { LayerMask m; m.m_Mask = intVal; return m; }
 
         /// Unity's built-in layer names; user layers are project settings that no scene here defines, so they give -1.
         public static int NameToLayer(string layerName)
@@ -127,8 +90,5 @@ namespace UnityEngine
 
         public Collider collider { get; private set; }
         public Vector3 relativeVelocity { get; private set; }
-        public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
-        public Transform transform { get { return collider.transform; } }
-        public GameObject gameObject { get { return collider.gameObject; } }
     }
 }

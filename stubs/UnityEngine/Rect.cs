@@ -11,51 +11,6 @@ namespace UnityEngine
         public float height;
 
         public Rect(float left, float top, float width, float height) { x = left; y = top; this.width = width; this.height = height; }
-        public Rect(Rect source) { x = source.x; y = source.y; width = source.width; height = source.height; }
-
-        public static Rect MinMaxRect(float left, float top, float right, float bottom) { return new Rect(left, top, right - left, bottom - top); }
-
-        public Vector2 position
-        {
-            get { return new Vector2(x, y); }
-            set { x = value.x; y = value.y; }
-        }
-        public Vector2 size
-        {
-            get { return new Vector2(width, height); }
-            set { width = value.x; height = value.y; }
-        }
-        public Vector2 center
-        {
-            get { return new Vector2(x + width / 2f, y + height / 2f); }
-            set { x = value.x - width / 2f; y = value.y - height / 2f; }
-        }
-        public float xMin
-        {
-            get { return x; }
-            set { float max = xMax; x = value; width = max - x; }
-        }
-        public float yMin
-        {
-            get { return y; }
-            set { float max = yMax; y = value; height = max - y; }
-        }
-        public float xMax
-        {
-            get { return x + width; }
-            set { width = value - x; }
-        }
-        public float yMax
-        {
-            get { return y + height; }
-            set { height = value - y; }
-        }
-
-        public void Set(float left, float top, float width, float height) { x = left; y = top; this.width = width; this.height = height; }
-
-        public bool Contains(Vector2 point) { return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax; }
-        public bool Contains(Vector3 point) { return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax; }
-        public bool Overlaps(Rect other) { return other.xMax > xMin && other.xMin < xMax && other.yMax > yMin && other.yMin < yMax; }
 
         public static bool operator ==(Rect lhs, Rect rhs) { return lhs.x == rhs.x && lhs.y == rhs.y && lhs.width == rhs.width && lhs.height == rhs.height; }
         public static bool operator !=(Rect lhs, Rect rhs) { return !(lhs == rhs); }

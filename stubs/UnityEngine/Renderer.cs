@@ -51,8 +51,6 @@ namespace UnityEngine
         public bool useWorldSpace { get; set; } = true;
         public float startWidth { get; private set; } = 1f;
         public float endWidth { get; private set; } = 1f;
-        public Color startColor { get; private set; } = Color.white;
-        public Color endColor { get; private set; } = Color.white;
 
         public int positionCount { get { return m_Positions.Length; } }
 
@@ -72,7 +70,5 @@ namespace UnityEngine
         public Vector3 GetPosition(int index) { return m_Positions[index]; }
 
         public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
-
-        public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
     }
 }

@@ -8,7 +8,6 @@ namespace UnityEngine
         List<Collider> m_Touching = new List<Collider>();
 
         public Vector3 velocity { get; set; }
-        public float mass { get; set; } = 1f;
         public bool useGravity { get; set; } = true;
         public bool isKinematic { get; set; }
         public bool freezeRotation { get; set; }

@@ -12,9 +12,6 @@ namespace UnityEngine
         internal int m_Width, m_Height;
 
         protected Texture() {}
-
-        public virtual int width { get { return m_Width; } set { throw new Exception("not implemented"); } }
-        public virtual int height { get { return m_Height; } set { throw new Exception("not implemented"); } }
     }
 
     public class Texture2D : Texture
@@ -38,14 +35,6 @@ namespace UnityEngine
             if (x >= 0 && y >= 0 && x < m_Width && y < m_Height) m_Pixels[y * m_Width + x] = color;
         }
 
-        public Color GetPixel(int x, int y)
-        {
-            if (m_Width == 0 || m_Height == 0) return new Color(0f, 0f, 0f, 0f);
-            x = Math.Clamp(x, 0, m_Width - 1);
-            y = Math.Clamp(y, 0, m_Height - 1);
-            return m_Pixels[y * m_Width + x];
-        }
-
         /// Nothing is drawn, so the screen read is blank (opaque black) pixels.
         public void ReadPixels(Rect source, int destX, int destY)
         {
@@ -55,8 +44,6 @@ namespace UnityEngine
         }
 
         public void Apply() {}
-
-        public void Apply(bool updateMipmaps) {}
 
         public byte[] EncodeToPNG()
         {

@@ -45,11 +45,6 @@ namespace UnityEngine
             set { SetParentKeepWorld(value); }
         }
 
-        public Transform root
-        {
-            get { Transform t = this; while (t.m_Parent != null) t = t.m_Parent; return t; }
-        }
-
         public int childCount { get { return m_Children.Count; } }
 
         public Transform GetChild(int index) { return m_Children[index]; }
@@ -93,7 +88,6 @@ namespace UnityEngine
         }
 
         public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
-        public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
 
         static float SafeDiv(float a, float b) { return b == 0f ? 0f : a / b; }
 
@@ -118,16 +112,6 @@ namespace UnityEngine
         }
 
         public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self); }
-        public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo) { Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo); }
-
-        public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
-
-        public void Rotate(Vector3 axis, float angle, Space relativeTo)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            if (relativeTo == Space.Self) m_LocalRotation = m_LocalRotation * q;
-            else rotation = q * rotation;
-        }
 
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
         {
@@ -138,7 +122,6 @@ namespace UnityEngine
 
         public void LookAt(Transform target) { LookAt(target, Vector3.up); }
         public void LookAt(Transform target, Vector3 worldUp) { if (target != null) LookAt(target.position, worldUp); }
-        public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
 
         public void LookAt(Vector3 worldPosition, Vector3 worldUp)
         {

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: the host's frame loop (messages, coroutines, Invoke, deferred Destroy, level loads).
+// Stand-in for the Unity engine: the host's frame loop (messages, coroutines, deferred Destroy, level loads).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,16 +9,8 @@ namespace UnityEngine
 {
     public static partial class UnityHost
     {
-        sealed class InvokeEntry
-        {
-            public MonoBehaviour Owner;
-            public string Method;
-            public float Time;
-        }
-
         static readonly List<GameObject> s_Objects = new List<GameObject>();
         static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
-        static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
         static readonly List<KeyValuePair<Object, float>> s_PendingDestroy = new List<KeyValuePair<Object, float>>();
         static readonly Dictionary<Type, Dictionary<string, MethodInfo[]>> s_Methods = new Dictionary<Type, Dictionary<string, MethodInfo[]>>();
         static readonly Dictionary<string, Type> s_ComponentTypes = new Dictionary<string, Type>();
@@ -51,7 +43,6 @@ namespace UnityEngine
                 if (!go.m_Destroyed && go.transform.m_Parent == null) DestroyNow(go);
             s_Objects.Clear();
             s_Coroutines.Clear();
-            s_Invokes.Clear();
             s_PendingDestroy.Clear();
             s_LoadPending = false;
             s_Time = s_RealTime = 0.0;
@@ -95,7 +86,6 @@ namespace UnityEngine
             RunEngineSteps(true, Time.fixedDeltaTime);
             RunStarts();
             Broadcast("Update");
-            RunInvokes();
             RunCoroutines(false);
             RunEngineSteps(false, Time.deltaTime);
             RunStarts();
@@ -252,14 +242,6 @@ namespace UnityEngine
             return received;
         }
 
-        static void InvokeByName(MonoBehaviour mb, string methodName)
-        {
-            MethodInfo m;
-            object[] args;
-            if (TryBind(mb, methodName, null, out m, out args)) Call(mb, m, args);
-            else Debug.LogError("Trying to Invoke method: " + mb.GetType().Name + "." + methodName + " couldn't be called.");
-        }
-
         internal static Type FindComponentType(string name)
         {
             Type found;
@@ -370,30 +352,6 @@ namespace UnityEngine
                     StopCoroutine(co);
         }
 
-        // ---- Invoke ----
-
-        internal static void AddInvoke(MonoBehaviour owner, string methodName, float time)
-        {
-            s_Invokes.Add(new InvokeEntry { Owner = owner, Method = methodName, Time = Time.time + time });
-        }
-
-        static void CancelInvokes(MonoBehaviour owner)
-        {
-            s_Invokes.RemoveAll(e => ReferenceEquals(e.Owner, owner));
-        }
-
-        static void RunInvokes()
-        {
-            foreach (InvokeEntry e in s_Invokes.ToArray())
-            {
-                if (!s_Invokes.Contains(e)) continue;
-                if (Object.IsNull(e.Owner)) { s_Invokes.Remove(e); continue; }
-                if (Time.time < e.Time) continue;
-                s_Invokes.Remove(e);
-                InvokeByName(e.Owner, e.Method);
-            }
-        }
-
         // ---- destruction ----
 
         internal static void ScheduleDestroy(Object obj, float delay)
@@ -420,8 +378,6 @@ namespace UnityEngine
             Component c = obj as Component;
             if (c == null) { obj.m_Destroyed = true; return; }
             c.EngineDeactivate();
-            MonoBehaviour mb = c as MonoBehaviour;
-            if (mb != null) CancelInvokes(mb);
             if (c.m_Awoken) CallMessage(c, "OnDestroy");
             if (!ReferenceEquals(c.m_GameObject, null)) c.m_GameObject.m_Components.Remove(c);
             c.m_Destroyed = true;
@@ -441,7 +397,7 @@ namespace UnityEngine
                 foreach (Component c in g.m_Components)
                 {
                     MonoBehaviour mb = c as MonoBehaviour;
-                    if (mb != null) { CancelInvokes(mb); StopCoroutines(mb, null); }
+                    if (mb != null) StopCoroutines(mb, null);
                     c.m_Destroyed = true;
                 }
                 g.m_Destroyed = true;

@@ -41,7 +41,6 @@ namespace UnityEngine
         public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
         public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
         public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
-        public static Vector3 back { get { return new Vector3(0f, 0f, -1f); } }
         public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
         public static Vector3 down { get { return new Vector3(0f, -1f, 0f); } }
         public static Vector3 left { get { return new Vector3(-1f, 0f, 0f); } }
@@ -51,9 +50,7 @@ namespace UnityEngine
         public float sqrMagnitude { get { return x * x + y * y + z * z; } }
         public Vector3 normalized { get { return Normalize(this); } }
 
-        public void Set(float newX, float newY, float newZ) { x = newX; y = newY; z = newZ; }
         public void Normalize() { this = Normalize(this); }
-        public void Scale(Vector3 scale) { x *= scale.x; y *= scale.y; z *= scale.z; }
 
         public static Vector3 Normalize(Vector3 value)
         {
@@ -66,8 +63,6 @@ namespace UnityEngine
             return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
         }
         public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
-        public static float Magnitude(Vector3 a) { return a.magnitude; }
-        public static float SqrMagnitude(Vector3 a) { return a.sqrMagnitude; }
         public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
         public static Vector3 Min(Vector3 a, Vector3 b) { return new Vector3(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z)); }
         public static Vector3 Max(Vector3 a, Vector3 b) { return new Vector3(Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z)); }
@@ -84,60 +79,12 @@ namespace UnityEngine
             return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
         }
 
-        /// <summary>Spherical interpolation: direction rotates, magnitude interpolates linearly.</summary>
-        public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            float magA = a.magnitude, magB = b.magnitude;
-            if (magA < kEpsilon || magB < kEpsilon) return LerpUnclamped(a, b, t);
-            float angle = Angle(a, b);
-            Vector3 axis = Cross(a, b);
-            if (axis.sqrMagnitude < kEpsilon * kEpsilon)
-            {
-                if (Dot(a, b) > 0f) return LerpUnclamped(a, b, t);
-                axis = Cross(a, Math.Abs(a.x) < 0.9f * magA ? right : up);
-            }
-            Vector3 dir = Quaternion.AngleAxis(angle * t, axis) * (a / magA);
-            return dir * (magA + (magB - magA) * t);
-        }
-
-        public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
-        {
-            Vector3 d = target - current;
-            float dist = d.magnitude;
-            if (dist <= maxDistanceDelta || dist == 0f) return target;
-            return current + d / dist * maxDistanceDelta;
-        }
-
-        /// <summary>Rotates current toward target by at most maxRadiansDelta; magnitude moves by at most maxMagnitudeDelta.</summary>
-        public static Vector3 RotateTowards(Vector3 current, Vector3 target, float maxRadiansDelta, float maxMagnitudeDelta)
-        {
-            float magC = current.magnitude, magT = target.magnitude;
-            float newMag = Mathf.MoveTowards(magC, magT, maxMagnitudeDelta);
-            if (magC < kEpsilon || magT < kEpsilon) return MoveTowards(current, target, maxMagnitudeDelta);
-            float angle = Angle(current, target) * Mathf.Deg2Rad;
-            Vector3 axis = Cross(current, target);
-            if (axis.sqrMagnitude < kEpsilon * kEpsilon)
-            {
-                if (Dot(current, target) > 0f) return current / magC * newMag;
-                axis = Cross(current, Math.Abs(current.x) < 0.9f * magC ? right : up);
-            }
-            float step = Math.Min(angle, maxRadiansDelta);
-            Vector3 dir = Quaternion.AngleAxis(step * Mathf.Rad2Deg, axis) * (current / magC);
-            return dir * newMag;
-        }
-
-        public static Vector3 ClampMagnitude(Vector3 vector, float maxLength)
-        {
-            return vector.sqrMagnitude > maxLength * maxLength ? vector.normalized * maxLength : vector;
-        }
         public static Vector3 Project(Vector3 vector, Vector3 onNormal)
         {
             float sqr = Dot(onNormal, onNormal);
             return sqr < Mathf.Epsilon ? zero : onNormal * Dot(vector, onNormal) / sqr;
         }
         public static Vector3 ProjectOnPlane(Vector3 vector, Vector3 planeNormal) { return vector - Project(vector, planeNormal); }
-        public static Vector3 Reflect(Vector3 inDirection, Vector3 inNormal) { return -2f * Dot(inNormal, inDirection) * inNormal + inDirection; }
 
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }

@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public sealed class WWW : IDisposable
+    public sealed class WWW
     {
         static readonly HttpClient client = new HttpClient();
 
@@ -22,7 +22,6 @@ namespace UnityEngine
         public string url { get; private set; }
         public bool isDone { get { return done; } }
         public string text { get { return done ? body : string.Empty; } }
-        public string error { get { return done ? failure : null; } }
 
         async Task Fetch(string address)
         {
@@ -40,8 +39,6 @@ namespace UnityEngine
             }
             done = true;
         }
-
-        public void Dispose() {}
 
         /// <summary>Form-url-encodes s as UTF-8: letters, digits and -_.!*() kept, space as '+', others as %xx.</summary>
         public static string EscapeURL(string s)
