@@ -8,7 +8,6 @@ namespace UnityEngine
         internal static readonly List<string> drawn = new List<string>();
         internal static readonly List<string> pressed = new List<string>();
         internal static string typed;
-        static string focused;
 
         public static void Box(Rect position, string text) { drawn.Add("Box: " + text); }
 
@@ -24,7 +23,7 @@ namespace UnityEngine
 
         public static void SetNextControlName(string name) {}
 
-        public static void FocusControl(string name) { focused = name; }
+        public static void FocusControl(string name) {}
 
         static string Edit(string kind, string text)
         {
@@ -44,7 +43,6 @@ namespace UnityEngine
             BeginFrame();
             pressed.Clear();
             typed = null;
-            focused = null;
         }
     }
 }

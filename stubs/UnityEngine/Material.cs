@@ -20,7 +20,6 @@ namespace UnityEngine
     public class Material : Object
     {
         readonly Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
-        readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
         readonly Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
         readonly Dictionary<string, Vector2> m_Offsets = new Dictionary<string, Vector2>();
         internal Renderer m_Owner; // the renderer whose own instance this is
@@ -42,7 +41,6 @@ namespace UnityEngine
             shader = source.shader;
             renderQueue = source.renderQueue;
             m_Colors = new Dictionary<string, Color>(source.m_Colors);
-            m_Floats = new Dictionary<string, float>(source.m_Floats);
             m_Textures = new Dictionary<string, Texture>(source.m_Textures);
             m_Offsets = new Dictionary<string, Vector2>(source.m_Offsets);
         }
@@ -52,7 +50,7 @@ namespace UnityEngine
 
         public bool HasProperty(string propertyName)
         {
-            return m_Colors.ContainsKey(propertyName) || m_Floats.ContainsKey(propertyName) || m_Textures.ContainsKey(propertyName);
+            return m_Colors.ContainsKey(propertyName) || m_Textures.ContainsKey(propertyName);
         }
 
         public void SetColor(string propertyName, Color color) { m_Colors[propertyName] = color; }

@@ -63,11 +63,6 @@ namespace UnityEngine
             else if (target is Component && !IsNull(((Component)target).m_GameObject)) ((Component)target).m_GameObject.m_DontDestroyOnLoad = true;
         }
 
-        public static Object Instantiate(Object original)
-        {
-            return InstantiateInternal(original, false, Vector3.zero, Quaternion.identity);
-        }
-
         internal Object EngineShallowClone()
         {
             Object o = (Object)MemberwiseClone();
@@ -76,7 +71,7 @@ namespace UnityEngine
             return o;
         }
 
-        static Object InstantiateInternal(Object original, bool placed, Vector3 position, Quaternion rotation)
+        public static Object Instantiate(Object original)
         {
             if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject sourceGo = original as GameObject ?? (original is Component ? ((Component)original).gameObject : null);
@@ -125,11 +120,6 @@ namespace UnityEngine
 
             GameObject root = (GameObject)map[sourceGo];
             root.name = sourceGo.name + "(Clone)";
-            if (placed)
-            {
-                root.transform.m_LocalPosition = position;
-                root.transform.m_LocalRotation = rotation;
-            }
             foreach (GameObject src in sources) UnityHost.Register((GameObject)map[src]);
             if (root.activeInHierarchy) root.EngineActivateTree();
             return original is GameObject ? (Object)root : (Object)map[original];

@@ -17,7 +17,7 @@ namespace UnityEngine
         }
 
         List<Particle> m_Particles = new List<Particle>();
-        bool m_Playing, m_Paused, m_Controlled;
+        bool m_Playing, m_Controlled;
         float m_ToEmit;
 
         public bool enableEmission { get; set; } = true;
@@ -30,10 +30,10 @@ namespace UnityEngine
 
         public int particleCount { get { return m_Particles.Count; } }
 
-        public void Play() { m_Controlled = true; m_Playing = true; m_Paused = false; }
+        public void Play() { m_Controlled = true; m_Playing = true; }
 
         /// Stops emitting; particles already out live on.
-        public void Stop() { m_Controlled = true; m_Playing = false; m_Paused = false; }
+        public void Stop() { m_Controlled = true; m_Playing = false; }
 
         /// Copies the live particles into the array, at most its length; returns how many.
         public int GetParticles(Particle[] particles)
@@ -52,7 +52,6 @@ namespace UnityEngine
         internal override void EngineStep(float deltaTime)
         {
             if (!m_Controlled && playOnAwake) Play();
-            if (m_Paused) return;
             for (int i = m_Particles.Count - 1; i >= 0; i--)
             {
                 Particle p = m_Particles[i];

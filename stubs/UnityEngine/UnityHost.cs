@@ -100,50 +100,50 @@ namespace UnityEngine
 
         internal static void Register(GameObject go) { s_Objects.Add(go); }
 
-        static void RunStarts()
+        // Every live component of an active object, taken from a snapshot; one that a script destroyed or
+        // deactivated earlier in the same pass is skipped.
+        static IEnumerable<Component> ActiveComponents()
         {
             foreach (GameObject go in s_Objects.ToArray())
             {
                 if (go.m_Destroyed || !go.activeInHierarchy) continue;
                 foreach (Component c in go.m_Components.ToArray())
-                {
-                    MonoBehaviour mb = c as MonoBehaviour;
-                    if (mb == null || mb.m_Started || !mb.m_Awoken || !mb.m_Enabled || !go.activeInHierarchy) continue;
-                    mb.m_Started = true;
-                    CallMessage(mb, "Start");
-                }
+                    if (!c.m_Destroyed && go.activeInHierarchy) yield return c;
+            }
+        }
+
+        static void RunStarts()
+        {
+            foreach (Component c in ActiveComponents())
+            {
+                MonoBehaviour mb = c as MonoBehaviour;
+                if (mb == null || mb.m_Started || !mb.m_Awoken || !mb.m_Enabled) continue;
+                mb.m_Started = true;
+                CallMessage(mb, "Start");
             }
         }
 
         static void Broadcast(string message)
         {
-            foreach (GameObject go in s_Objects.ToArray())
+            foreach (Component c in ActiveComponents())
             {
-                if (go.m_Destroyed || !go.activeInHierarchy) continue;
-                foreach (Component c in go.m_Components.ToArray())
-                {
-                    MonoBehaviour mb = c as MonoBehaviour;
-                    if (mb == null || mb.m_Destroyed || !mb.m_Enabled || !mb.m_Started || !go.activeInHierarchy) continue;
-                    CallMessage(mb, message);
-                }
+                MonoBehaviour mb = c as MonoBehaviour;
+                if (mb == null || !mb.m_Enabled || !mb.m_Started) continue;
+                CallMessage(mb, message);
             }
         }
 
         static void RunEngineSteps(bool fixedStep, float dt)
         {
-            foreach (GameObject go in s_Objects.ToArray())
+            foreach (Component c in ActiveComponents())
             {
-                if (go.m_Destroyed || !go.activeInHierarchy) continue;
-                foreach (Component c in go.m_Components.ToArray())
+                Behaviour b = c as Behaviour;
+                if (b != null && !b.m_Enabled) continue;
+                try
                 {
-                    Behaviour b = c as Behaviour;
-                    if (c.m_Destroyed || (b != null && !b.m_Enabled)) continue;
-                    try
-                    {
-                        if (fixedStep) c.EngineFixedStep(dt); else c.EngineStep(dt);
-                    }
-                    catch (Exception e) { LogException(e, c.GetType().Name + (fixedStep ? ".EngineFixedStep" : ".EngineStep")); }
+                    if (fixedStep) c.EngineFixedStep(dt); else c.EngineStep(dt);
                 }
+                catch (Exception e) { LogException(e, c.GetType().Name + (fixedStep ? ".EngineFixedStep" : ".EngineStep")); }
             }
         }
 

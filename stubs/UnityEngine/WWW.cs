@@ -11,7 +11,7 @@ namespace UnityEngine
         static readonly HttpClient client = new HttpClient();
 
         volatile bool done;
-        string body = string.Empty, failure;
+        string body = string.Empty;
 
         public WWW(string url)
         {
@@ -30,12 +30,11 @@ namespace UnityEngine
                 using (HttpResponseMessage response = await client.GetAsync(address))
                 {
                     body = await response.Content.ReadAsStringAsync();
-                    if (!response.IsSuccessStatusCode) failure = (int)response.StatusCode + " " + response.ReasonPhrase;
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                failure = e.Message;
+                // A request that fails ends with an empty text, as the scripts read it.
             }
             done = true;
         }
