@@ -7,11 +7,10 @@ public class BodySystemLessonTests
 {
     LessonScene scene;
 
-    // The standard scene with "MainMenuBtn" in the bottom menu; build adds the lesson's objects and fields before Awake.
+    // The standard scene without its default objects; build adds the lesson's objects and fields before Awake.
     LessonScene Scene<T>(Action<GameObject, T> build) where T : UniqueLessonManager
     {
-        scene = LessonScene.Build<T>(so => LessonScene.Node(LessonScene.Find("BottomMenu"), "MainMenuBtn", typeof(UISprite)),
-            m => build(LessonScene.Find("SceneObjects"), m));
+        scene = LessonScene.Build<T>(so => { }, m => build(LessonScene.Find("SceneObjects"), m));
         return scene;
     }
 

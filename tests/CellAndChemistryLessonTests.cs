@@ -13,7 +13,6 @@ public class CellAndChemistryLessonTests
     {
         scene = LessonScene.Build<T>(so =>
         {
-            LessonScene.Node(LessonScene.Find("BottomMenu"), "MainMenuBtn", typeof(UISprite));
             LessonScene.Node(so.transform.parent.gameObject, "annotatorCollider", typeof(BoxCollider));
         }, m => build(LessonScene.Find("SceneObjects"), m));
         return scene;

@@ -7,12 +7,11 @@ public class GeographyLessonTests
 {
     LessonScene scene;
 
-    // The standard scene with "MainMenuBtn" and a camera spot; build adds the lesson's objects and fields before Awake.
+    // The standard scene with a camera spot; build adds the lesson's objects and fields before Awake.
     void Scene<T>(Action<GameObject, T> build) where T : UniqueLessonManager
     {
         scene = LessonScene.Build<T>(so =>
         {
-            LessonScene.Node(LessonScene.Find("BottomMenu"), "MainMenuBtn", typeof(UISprite));
             LessonScene.Node(so, "PontoDeVista").transform.position = new Vector3(0f, 0f, -3f);
         }, m => build(LessonScene.Find("SceneObjects"), m));
     }

@@ -14,7 +14,6 @@ public class HistoryTimelineTests
         scene = LessonScene.Build<T>(objects =>
         {
             GameObject ui = LessonScene.Find("UI Root (2D)");
-            LessonScene.Node(ui, "MainMenuBtn", typeof(UISprite));
             foreach (GameObject w in new[] { LessonScene.Node(ui, "TimelineBackground", typeof(UISprite)), LessonScene.Node(ui, "TimelineSelector", typeof(UISprite), typeof(BoxCollider), typeof(TimelineSelector)) })
             {
                 w.transform.localPosition = new Vector3(0f, 330f, 0f);

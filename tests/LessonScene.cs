@@ -250,6 +250,7 @@ public sealed class LessonScene
 
         GameObject bottom = Node(UiRoot, "BottomMenu");
         bottom.transform.localPosition = new Vector3(0f, -360f, 0f);
+        Node(bottom, "MainMenuBtn", typeof(UISprite));
         Button(bottom, "HighlightBtn", typeof(ButtonCallModeManager), -200f, 0f).GetComponent<UISprite>().spriteName = "HighlightBtnUp";
         Button(bottom, "CaptureBtn", typeof(ButtonCallModeManager), -150f, 0f).GetComponent<UISprite>().spriteName = "CameraBtnUp";
         Button(bottom, "AnnotationBtn", typeof(ButtonCallModeManager), -100f, 0f);

@@ -289,7 +289,6 @@ public class NavigationAndSettingsTests
         s.Run(1);
         Assert.Equal("Celula", UnityHost.LoadedLevelName);
         Assert.Empty(UnityHost.LastLoadSurvivors);
-        UnityHost.LevelBuilder = null;
     }
 
     [Fact] // J17: without the "Tutorial" marker the tutorial goes to Main; without "SceneName" MainMenuBtn does too
