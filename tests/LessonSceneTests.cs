@@ -90,18 +90,23 @@ public class LessonSceneTests
         Assert.False(Sel("Mitocondria").gameObject.activeSelf);
     }
 
-    [Fact] // J5: the objects menu lists the menu's objects, parents first, indented by depth; a row click selects it
+    [Fact] // J5: the objects menu lists the menu's objects, parents first, siblings by hierarchyOrder, indented by depth; a row click selects it
     public void ObjectsMenuListsTheHierarchyAndSelects()
     {
-        LessonScene s = LessonScene.Build();
+        LessonScene s = LessonScene.Build(so =>
+        {
+            LessonScene.AddDefaultObjects(so);
+            so.transform.Find("Celula/Nucleo").GetComponent<SelectableObject>().hierarchyOrder = 2;
+            so.transform.Find("Celula/Mitocondria").GetComponent<SelectableObject>().hierarchyOrder = 1;
+        });
         Press(s, "ObjectsBtn");
         Transform[] rows = LessonScene.Find("ObjectsMenu").GetComponentsInChildren<Transform>().Where(t => t.GetComponent<SidePanelStepAdjuster>() != null).ToArray();
-        Assert.Equal(new[] { "0000Celula", "0001Nucleo", "0002Nucleolo", "0003Mitocondria", "0004Virus" }, rows.Select(r => r.name).ToArray());
-        Assert.Equal(new[] { "Célula", "   Núcleo", "      Nucléolo", "   Mitocôndria", "Vírus" }, rows.Select(r => Text(r, "StepTitle")).ToArray());
-        Assert.Equal(new[] { "SideMenuExpandedItem", "SideMenuExpandedItemSecondary", "SideMenuHiddenItemTerceary", "SideMenuHiddenItemSecondary", "SideMenuHiddenItem" },
+        Assert.Equal(new[] { "0000Celula", "0001Mitocondria", "0002Nucleo", "0003Nucleolo", "0004Virus" }, rows.Select(r => r.name).ToArray());
+        Assert.Equal(new[] { "Célula", "   Mitocôndria", "   Núcleo", "      Nucléolo", "Vírus" }, rows.Select(r => Text(r, "StepTitle")).ToArray());
+        Assert.Equal(new[] { "SideMenuExpandedItem", "SideMenuHiddenItemSecondary", "SideMenuExpandedItemSecondary", "SideMenuHiddenItemTerceary", "SideMenuHiddenItem" },
             rows.Select(r => r.Find("StepBackground").GetComponent<UISprite>().spriteName).ToArray());
         for (int i = 1; i < rows.Length; i++) Assert.True(rows[i].position.y < rows[i - 1].position.y);
-        rows[2].Find("StepBackground").SendMessage("OnClick");
+        rows[3].Find("StepBackground").SendMessage("OnClick");
         s.Run(1);
         Assert.Same(Sel("Nucleolo"), s.SelectManager.GetSelected());
         Assert.Equal("Nucléolo", LessonScene.Find<UILabel>("SelectedObjectTitle").text);
