@@ -32,55 +32,20 @@ public class AtomosQuimicaUniqueManager : UniqueLessonManager
 
     public override void ObjectWasSelected(SelectableObject obj)
     {
-        // Each model object jumps to its own lesson step. The topic manager's state and the side
-        // menu are set to the same lesson, part and step so they stay in sync.
+        // Each model object jumps to its own lesson step, as if it were chosen in the lesson menu,
+        // so the lesson menu follows and StepWasSelected runs.
         if (obj.transform.name.Equals("Dalton"))
-        {
-            topicManager.lesson = 0;
-            topicManager.part = 1;
-            topicManager.step = 0;
-            topicManager.ExecuteStepActions();
-            sideMenuManager.ShowLessonMenu();
-            lessonMenu.ShowStep(0, 1, 0);
-        }
+            topicManager.SelectStep(0, 1, 0);
         else if (obj.transform.name.Equals("Modelo_Thomson"))
-        {
-            topicManager.lesson = 0;
-            topicManager.part = 3;
-            topicManager.step = 1;
-            topicManager.ExecuteStepActions();
-            sideMenuManager.ShowLessonMenu();
-            lessonMenu.ShowStep(0, 3, 1);
-        }
+            topicManager.SelectStep(0, 3, 1);
         else if (obj.transform.name.Equals("Rutherford-Bohr"))
-        {
-            topicManager.lesson = 0;
-            topicManager.part = 5;
-            topicManager.step = 4;
-            topicManager.ExecuteStepActions();
-            sideMenuManager.ShowLessonMenu();
-            lessonMenu.ShowStep(0, 5, 4);
-        }
+            topicManager.SelectStep(0, 5, 4);
         else if (obj.transform.name.Equals("AtomoNe"))
-        {
-            topicManager.lesson = 0;
-            topicManager.part = 5;
-            topicManager.step = 0;
-            topicManager.ExecuteStepActions();
-            sideMenuManager.ShowLessonMenu();
-            lessonMenu.ShowStep(0, 5, 0);
-        }
+            topicManager.SelectStep(0, 5, 0);
         else if (obj.transform.name.Equals("Rutherford"))
             topicManager.SelectStep(0,4,0);
         else if (obj.transform.name.Equals("Tudo_de_Croocks"))
-        {
-            topicManager.lesson = 0;
-            topicManager.part = 2;
-            topicManager.step = 1;
-            topicManager.ExecuteStepActions();
-            sideMenuManager.ShowLessonMenu();
-            lessonMenu.ShowStep(0, 2, 1);
-        }
+            topicManager.SelectStep(0, 2, 1);
     }
 
     /// <summary>

@@ -173,10 +173,9 @@ public class BoatBehaviour : MonoBehaviour {
 			Vector3 resultingSumVelocity = new Vector3(cosine*0.1f, 0, sine*0.1f);
 			// The world is moved by the negated velocity, so the boat appears to travel.
 			everything.transform.Translate(RotatedVector(new Vector3(-resultingSumVelocity.x, 0, -resultingSumVelocity.z)));
-			// The label shows the squared length times 100. For example, a (0.2,0,0) step gives
-			// 0.04·100 = "4.00 m/s".
-			velocityLabel.text = "V = " + string.Format("{0:F2}", ((resultingSumVelocity.x*resultingSumVelocity.x +
-			                                  resultingSumVelocity.z*resultingSumVelocity.z)*100)) + " m/s";
+			// The label shows the length times 10. For example, a (0.2,0,0) step gives
+			// 0.2·10 = "2.00 m/s".
+			velocityLabel.text = "V = " + string.Format("{0:F2}", resultingSumVelocity.magnitude*10) + " m/s";
 		} else if(manager.boatState == VetorialUniqueManager.BoatVectorState.Sub) {
 			lr.SetVertexCount(2);
 			secondAux.SetActive(true);

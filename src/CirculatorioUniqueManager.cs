@@ -37,12 +37,12 @@ public class CirculatorioUniqueManager : UniqueLessonManager
         }
         if (obj.gameObject.name == "Coracao")
         {
-            // heartMsgNotShowed is never cleared here, so the help message and detail view repeat
-            // on every heart selection.
+            // The help message and detail view come only with the first heart selection.
             if (this.heartMsgNotShowed)
             {
                 this.modeManager.ShowMessage(MessageStrings.GetMessage("HEART_HELP_MSG"));
                 obj.ShowDetail(true);
+                this.heartMsgNotShowed = false;
             }
             // Searches with includeInactive true, because the hidden marker cannot be found by
             // GameObject.Find.

@@ -386,7 +386,7 @@ public class DNAUniqueManager : UniqueLessonManager
 			if(step == 2)
 			{
 				selectManager.Select(modeloBases.GetComponent<SelectableObject>());
-				cameraHover.LimitCameraAngles(-30f, -45f, 30f, 45f, modeloEspiralizado.GetComponent<SelectableObject>().GetCenter().transform);
+				cameraHover.LimitCameraAngles(-30f, 30f, -45f, 45f, modeloEspiralizado.GetComponent<SelectableObject>().GetCenter().transform);
 			}
 
 			if(step == 3)

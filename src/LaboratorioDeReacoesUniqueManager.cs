@@ -243,10 +243,10 @@ public class LaboratorioDeReacoesUniqueManager : UniqueLessonManager
             highlights[28].Highlight (true, "red");
             highlights[29].Highlight (true, "blue");
 
-            // Narrows the orbit around this experiment's centre, but the closing call of this
-            // method resets the limits to the scene centre, so as written this narrower range does
-            // not stay in effect.
+            // Narrows the orbit around this experiment's centre and returns before the closing
+            // call of this method, which would reset the limits to the scene centre.
             cameraHover.LimitCameraAngles (0, 10, 0, 10, experiments[7].gameObject.GetComponent<SelectableObject>().GetCenter());
+            return;
 
         } else if (lesson == 0 && part == 4 && step == 4) {
             
@@ -353,8 +353,8 @@ public class LaboratorioDeReacoesUniqueManager : UniqueLessonManager
         GameObject go = GameObject.Find ("SceneCenter");
         if (go == null)
             go = new GameObject ("SceneCenter");
-        // Runs after every step, matched or not, so each step ends with the default orbit limits
-        // around SceneCenter; any step-specific limit set above is overwritten here.
+        // Runs after every step, matched or not (0/4/3 returns before it), so each step ends with
+        // the default orbit limits around SceneCenter.
         cameraHover.LimitCameraAngles (0, 360, -5, 70, go.transform);
 
     }

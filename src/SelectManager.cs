@@ -316,7 +316,7 @@ public class SelectManager : MonoBehaviour {
 				Hide(s);
 			}
 			else{
-				Show(obj);
+				Show(s);
 			}
 			
 		}

@@ -108,9 +108,9 @@ public class Wind : MonoBehaviour {
 			// Signed angle from up to the resultant. Cross(up, r).z equals -r.x, so the angle is
 			// positive when the resultant leans toward +X.
 			float arrowAngle = Vector3.Angle(new Vector3(0, 1, 0), resultant)*(Vector3.Cross(new Vector3(0, 1, 0), resultant).z < 0 ? 1 : -1);
-			// Length grows with squared magnitude: at sqrMagnitude 0.02559459 the Y scale is 0.06,
-			// and at twice that it is 0.12.
-			resultantArrow.transform.localScale = new Vector3(0.03f, 0.06f*(resultant.sqrMagnitude/0.02559459f), 0.03f);
+			// Length grows with the resultant's length: at sqrMagnitude 0.02559459 the Y scale is
+			// 0.06, and at twice that length it is 0.12.
+			resultantArrow.transform.localScale = new Vector3(0.03f, 0.06f*(resultant.magnitude/Mathf.Sqrt(0.02559459f)), 0.03f);
 			
 			resultantArrow.transform.eulerAngles = new Vector3(0, arrowAngle, 90);
 		} else if(manager.boatState == VetorialUniqueManager.BoatVectorState.Sub) {

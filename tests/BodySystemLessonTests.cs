@@ -83,6 +83,8 @@ public class BodySystemLessonTests
 
         Next(2);
         Assert.False(Cut("Coracao"));
+        Select("Coracao");
+        Assert.False(Cut("Coracao")); // the help and its cut view come with the first selection only
         Next(3);
         Assert.Equal(new[] { 0, 1, 1 }, new[] { scene.TopicManager.lesson, scene.TopicManager.part, scene.TopicManager.step });
         Assert.True(Cut("Coracao"));

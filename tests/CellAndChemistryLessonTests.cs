@@ -87,7 +87,7 @@ public class CellAndChemistryLessonTests
         Assert.Equal("green red", Lit("NucleoloAnimal") + " " + Lit("CromatinaAnimal"));
     }
 
-    // J23: the collider is off outside annotation mode, the duplication parked; each step shows its model and plays its part.
+    // J23: the collider is off outside annotation mode, the duplication parked; each step shows its model, limits the orbit and plays its part.
     [Fact]
     public void Dna()
     {
@@ -107,6 +107,11 @@ public class CellAndChemistryLessonTests
         Assert.Equal(new[] { false, false, true, false, false, false }, new[] { "annotatorCollider", "DNA_Bases", "DNA_Espiralizado", "AutoDuplicacao11", "Cena1_001", "SentidoDaDuplicacao" }.Select(On));
         Assert.Equal("paused", Playing("AutoDuplicacao11"));
 
+        Step(0, 0, 2);
+        scene.RunSeconds(1f);
+        Vector3 at = scene.MainCamera.transform.position;
+        scene.CameraHover.RotateCamera(40f, 0f);
+        Assert.Equal(at, scene.MainCamera.transform.position); // the orbit stays within 30 degrees of the model's front
         Step(0, 0, 3);
         Assert.Equal(new[] { true, false }, new[] { "DNA_Bases", "DNA_Espiralizado" }.Select(On));
         Assert.Equal("blue red", Lit("Purinas") + " " + Lit("Primidinas"));
@@ -157,7 +162,7 @@ public class CellAndChemistryLessonTests
         Assert.Equal("EsquemaMeiose", shown());
     }
 
-    // J25: Dalton hidden, neon looping, table texture by language; a model jumps to its step; step 0/5/6 makes the electron red and blinking.
+    // J25: Dalton hidden, neon looping, table texture by language; step 0/5/6 makes the electron red and blinking; a model jumps to its step, running its step logic.
     [Fact]
     public void AtomicModels()
     {
@@ -183,9 +188,6 @@ public class CellAndChemistryLessonTests
         scene.RunSeconds(2.5f);
         Assert.Equal("LoopNe001", Playing("AtomoNe"));
 
-        Select("Dalton");
-        Assert.Equal("0/1/0", scene.TopicManager.lesson + "/" + scene.TopicManager.part + "/" + scene.TopicManager.step);
-
         Renderer electron = Go("Eletron").renderer;
         Step(0, 5, 6);
         Assert.Equal(Color.red, electron.material.GetColor("_OutlineColor"));
@@ -193,7 +195,9 @@ public class CellAndChemistryLessonTests
         Color a = electron.material.color;
         scene.Run(10);
         Assert.NotEqual(a, electron.material.color);
-        Step(0, 0, 0);
+
+        Select("Dalton");
+        Assert.Equal("0/1/0", scene.TopicManager.lesson + "/" + scene.TopicManager.part + "/" + scene.TopicManager.step);
         Assert.Equal(Color.blue, electron.material.color);
         Assert.False(On("Energia") || electron.GetComponent<BlinkerScript>().enabled);
     }
@@ -332,9 +336,9 @@ public class CellAndChemistryLessonTests
     {
         Scene<LaboratorioDeReacoesUniqueManager>((so, m) =>
         {
-            m.experiments = Experiments(so, "Exp", 2);
+            m.experiments = Experiments(so, "Exp", 8);
             m.details = Experiments(so, "Detalhe", 2);
-            m.highlights = Sels(so, "Destaque", 10);
+            m.highlights = Sels(so, "Destaque", 30);
         });
         Assert.Equal(1.6f, scene.CameraHover.maxDist);
         Step(0, 1, 3);
@@ -358,5 +362,11 @@ public class CellAndChemistryLessonTests
         scene.CameraHover.RotateCamera(0f, 30f);
         Assert.NotEqual(at, scene.MainCamera.transform.position);
         Assert.NotNull(GameObject.Find("SceneCenter"));
+
+        Step(0, 4, 3);
+        scene.RunSeconds(1f);
+        at = scene.MainCamera.transform.position;
+        scene.CameraHover.RotateCamera(0f, 30f);
+        Assert.Equal(at, scene.MainCamera.transform.position); // the step keeps its own 0-10 range
     }
 }

@@ -53,7 +53,9 @@ public class LessonSceneTests
         Assert.True(Vector3.Distance(LessonScene.Find("PontoDeVista").transform.position, s.MainCamera.transform.position) < 0.01f);
         for (int i = 0; i < 4; i++) Press(s, "NextTopicBtn");
         Assert.Same(Sel("Celula"), s.SelectManager.GetSelected());
-        for (int i = 0; i < 10; i++) Press(s, "PrevTopicBtn", 0.1f);
+        for (int i = 0; i < 5; i++) Press(s, "PrevTopicBtn", 0.1f);
+        Assert.True(Sel("Mitocondria").gameObject.activeSelf); // 0/1/1 hid it; ShowOnly Celula shows the cell's children
+        for (int i = 0; i < 5; i++) Press(s, "PrevTopicBtn", 0.1f);
         string[] expected = { "0.0.0", "0.0.1", "0.0.2", "0.1.0", "0.1.1", "1.0.0", "1.0.1", "1.1.0", "1.1.1", "1.1.1",
             "1.1.0", "1.0.1", "1.0.0", "0.1.1", "0.1.0", "0.0.2", "0.0.1", "0.0.0", "0.0.0", "0.0.0" };
         Assert.Equal(expected, heard.Where(h => h.StartsWith("step")).Select(h => h.Substring(5)).ToArray());

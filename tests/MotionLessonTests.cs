@@ -240,12 +240,12 @@ public class MotionLessonTests
         p = world.position;
         scene.Run(1);
         Assert.Equal(0.1414f, (world.position - p).magnitude, 4);
-        Assert.Equal("V = 2.00 m/s", m.boat.velocityLabel.text);
+        Assert.Equal("V = 1.41 m/s", m.boat.velocityLabel.text);
         Assert.Equal(0.1131f, (m.wind.lr.GetPosition(1) - m.wind.lr.GetPosition(0)).magnitude, 4);
         Transform arrow = m.wind.resultantArrow.transform;
         Assert.True(arrow.gameObject.activeSelf);
         Assert.Equal(225f, arrow.eulerAngles.y, 1);
-        Assert.Equal(0.03f, arrow.localScale.y, 4);
+        Assert.Equal(0.0424f, arrow.localScale.y, 4);
 
         Vector3 ideal = Go("IdealPos").transform.position;
         world.position = ideal + new Vector3(100f, 0f, 0f);
