@@ -5,8 +5,6 @@ public class AtomosQuimicaUniqueManager : UniqueLessonManager
     public GameObject eletron;
     public GameObject energy;
     public GameObject[] vio;
-    SideMenuLessonCreatorAndKeeper lessonMenu;
-    SideMenuManager sideMenuManager;
     public AnimatorControl RutherfordBohr_AnimatorControl;
 
     public Texture[] tabela_quimicaTex;
@@ -20,8 +18,6 @@ public class AtomosQuimicaUniqueManager : UniqueLessonManager
         selectManager.Hide(GameObject.Find("Dalton").GetComponent<SelectableObject>());
 
         GameObject.Find("AtomoNe").GetComponent<AnimatorControl>().PlayAnimationPart("LoopNe001");
-        lessonMenu = GameObject.Find("SideMenuManager").GetComponent<SideMenuLessonCreatorAndKeeper>();
-        sideMenuManager = GameObject.Find("SideMenuManager").GetComponent<SideMenuManager>();
 
         // The periodic-table texture is picked by language index, so tabela_quimicaTex needs one
         // entry per language.
