@@ -18,6 +18,7 @@ public class AnimatorControl : MonoBehaviour
     public float defaultAnimationSpeed = 1;
     private float animationSpeed = 1;
     private float delayedPauseTime = -1;
+    List<AnimationClip> clipsWithEndEvent = new List<AnimationClip>();
 
     public AnimatorControl dependent;
     #endregion
@@ -73,8 +74,8 @@ public class AnimatorControl : MonoBehaviour
         // to the next part instead.
         if (paused)
         {
-            SetAnimationVelocity(animationSpeed);
             paused = false;
+            SetAnimationVelocity(animationSpeed);
             if (!animation.isPlaying)
             {
                 StartNextAnimationPart();
@@ -111,6 +112,7 @@ public class AnimatorControl : MonoBehaviour
     {
         if (!initialized) Initialize();
         animation.Stop();
+        paused = true;
         if (dependent != null) dependent.Stop();
         playingWhole = false;
     }
@@ -199,13 +201,15 @@ public class AnimatorControl : MonoBehaviour
     public void PlayAnimationPart(string name)
     {
         if (!initialized) Initialize();
-        // The event at the clip's end calls DoneAnimatingPart when the part finishes.
+        // The event at the clip's end calls DoneAnimatingPart when the part finishes. It is added
+        // once per clip, so replaying a part does not fire it again and again.
         foreach (AnimationState state in animation)
         {
-            if (state.name == name)
+            if (state.name == name && !clipsWithEndEvent.Contains(state.clip))
             {
                 //Make the end part signal we are done
                 state.clip.AddEvent(GetEndAnimationEvent(state.clip.length));
+                clipsWithEndEvent.Add(state.clip);
             }
         }
 
@@ -261,6 +265,8 @@ public class AnimatorControl : MonoBehaviour
     public void SetAnimationVelocity(float velocity)
     {
         animationSpeed = velocity;
+        // While paused the speed is only kept; Play applies it.
+        if (paused) return;
         foreach (AnimationState state in animation)
         {
             state.speed = velocity * defaultAnimationSpeed;

@@ -21,10 +21,11 @@ public abstract class Tween : MonoBehaviour
     protected void Start()
     {
 
-        // Only the object name is logged; the next line still throws if no controller is assigned.
+        // Only the object name is logged; with no controller the tween stays idle.
         if (animatorControl == null)
         {
             print(this.gameObject.name);
+            return;
         }
 
         totalFrames = animatorControl.GetTotalAnimationFrames();
@@ -95,8 +96,8 @@ public abstract class Tween : MonoBehaviour
         if (animatorControl.currentAnimation() == null)
             return 0;
         float percent = animatorControl.currentAnimation().time / animatorControl.currentAnimation().length;
-        // Subtracting the rounded value gives a range from -0.5 to 0.5, e.g. 0.7 becomes -0.3.
-        return percent - Mathf.Round(percent);
+        // Subtracting the whole loops gives a range from 0 to 1, e.g. 1.7 becomes 0.7.
+        return percent - Mathf.FloorToInt(percent);
     }
 
     private float FrameToPercentRelative(float frame)
@@ -118,12 +119,9 @@ public abstract class Tween : MonoBehaviour
     }
 
     protected float totalFrames;
-    /// <summary>
-    /// These fields are static, so every Tween instance shares and overwrites them.
-    /// </summary>
-    private static float currentAnimationPercent;
-    private static float currentFrameToPercent;
-    static float animFrame;
+    private float currentAnimationPercent;
+    private float currentFrameToPercent;
+    float animFrame;
 
     void FixedUpdate()
     {

@@ -85,6 +85,10 @@ public class AnimationBarTests
         Press(s, "RewindBtn", 0.2f);
         Assert.Equal("Entrada", Animator.currentAnimation().name);
         Assert.True(Animator.IsPlaying());
+        Animator.PlayWholeAnimationFromPart("Entrada");
+        s.RunSeconds(2f);
+        Assert.Equal("Saida", Animator.currentAnimation().name);
+        Assert.True(Animator.IsPlaying());
     }
 
     [Fact] // J11: the slider seeks only while its thumb is held; dragged to the very end it goes back to the first part
@@ -118,6 +122,10 @@ public class AnimationBarTests
         Assert.Equal(new[] { "ButtonBarMiddleUp", "ButtonBarMiddleUp", "ButtonBarMiddleDown" }, new[] { "SpeedBtn1", "SpeedBtn14", "SpeedBtn2" }.Select(Sprite));
         Press(s, "PlayBtn", 0.1f);
         Press(s, "PauseBtn", 0.1f);
+        float pausedAt = Animator.GetCurrentAnimationTime();
+        Press(s, "SpeedBtn4", 0.2f);
+        Assert.Equal(pausedAt, Animator.GetCurrentAnimationTime());
+        Press(s, "SpeedBtn2", 0.1f);
         Press(s, "PlayBtn", 0.5f);
         Assert.Equal(2f, Animator.GetAnimationVelocity());
         Assert.InRange(Animator.GetCurrentAnimationTime(), 1.15f, 1.3f);
@@ -160,6 +168,7 @@ public class AnimationBarTests
             Assert.Equal("Luz", s.SelectManager.GetSelected().name);
             Assert.False(Go("AnimationBar").activeSelf);
             Assert.Equal(keep, Go("Virus").GetComponent<Animation>().isPlaying);
+            Assert.Equal(keep, Animator.IsPlaying());
         }
     }
 
@@ -183,6 +192,7 @@ public class AnimationBarTests
         ActiveObjectsControl active = Effect<ActiveObjectsControl>(objects, "Grupo", animator);
         active.childrenToControl = new[] { LessonScene.Node(active.gameObject, "Membro") };
         active.marks = new List<ActiveControlMark> { new ActiveControlMark { endTime = 30 }, new ActiveControlMark { startTime = 30, endTime = 90, goActive = true } };
+        Effect<RendererControl>(objects, "Capsula", animator).marks = new List<RendererMark> { new RendererMark { targetAnimation = "Entrada", startTime = 50, endTime = 80 } };
     }
 
     [Fact] // J12: as the animator's frame passes each mark, each control's property follows
@@ -207,6 +217,7 @@ public class AnimationBarTests
         Assert.Equal(Color.red, color.color);
         Assert.InRange(light.intensity, 1.1f, 1.3f);
         Assert.True(membrane.enabled);
+        Assert.False(LessonScene.Find<Renderer>("Capsula").enabled);
         Assert.True(Go("Membro").activeSelf);
         Assert.True(smoke.enableEmission);
         Assert.True(smoke.particleCount > 0);
