@@ -161,7 +161,7 @@ public class AnnotationManager : MonoBehaviour {
 								bezierEntrance = pos;
 							}
 						}
-						line.SetPosition(vertexCount - n - 1, p0);
+						line.SetPosition(vertexCount - n - 3, p0);
 						line.SetPosition(vertexCount - 1, p2);
 
 					} else if(vertexCount > 8){	
@@ -241,6 +241,8 @@ public class AnnotationManager : MonoBehaviour {
 		if (annotation.GetComponentsInChildren(typeof(Transform), true).Length > 3) {
 			annotation.SetActive(true);
 		} else {
+			Destroy(annotation.GetComponent<MeshFilter>().sharedMesh);
+			Destroy(annotation.renderer.sharedMaterial);
 			Destroy(annotation);
 		}
 
@@ -264,6 +266,8 @@ public class AnnotationManager : MonoBehaviour {
 			((CameraHover) Camera.mainCamera.GetComponent("CameraHover")).SnapToSelectableObject(selectManager.GetSelected());
 			glass = GetGlass(false);
 			
+			Destroy(annotation.GetComponent<MeshFilter>().sharedMesh);
+			Destroy(annotation.renderer.sharedMaterial);
 			Destroy(annotation);
 			annotation = selectManager.GetSelected().gameObject;
 		}
