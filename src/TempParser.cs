@@ -31,7 +31,7 @@ public class TempParser : MonoBehaviour{
                 }
             }
         }
-        st += "</html></body>";
+        st += "</body></html>";
         // Both real newlines and literal backslash-n sequences from the XML become HTML line
         // breaks.
         st = st.Replace("\n", "<br>");
