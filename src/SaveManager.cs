@@ -51,9 +51,9 @@ public class SaveManager : MonoBehaviour
 			else
 				parsedTopicsPath = topicManager.topicFileName_EN.Split('/');
 			
-			// Only files whose name contains the last path segment of the topic file name are
-			// kept, so topics sharing a folder stay apart.
-			if (fileName.Contains(parsedTopicsPath[parsedTopicsPath.Length-1]))
+			// Only files whose name starts with the last path segment of the topic file name and
+			// "_SavedState_" are kept, so topics sharing a folder stay apart.
+			if (fileName.StartsWith(parsedTopicsPath[parsedTopicsPath.Length-1] + "_SavedState_"))
 				savedStates.Add(allStates[i]);
 		}
 		
@@ -181,7 +181,8 @@ public class SaveManager : MonoBehaviour
 		
 		// Rebuilds the file name by reversing the display replacements, ':' to ';' and '/' to '.',
 		// as written by SaveBtn.
-		LoadSaveState(pathFile + "_SavedState_" + fileList.selection.Replace(':',';').Replace('/','.'));
+		if (!LoadSaveState(pathFile + "_SavedState_" + fileList.selection.Replace(':',';').Replace('/','.')))
+			return;
 		
 		modeManager.SetMode(ModeManager.Mode.Default);
 		modeManager.ShowMessage (MessageStrings.GetMessage("LOADED_STATE_NO_DATE") + fileList.selection);
