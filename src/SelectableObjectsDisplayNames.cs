@@ -41,10 +41,10 @@ public class SelectableObjectsDisplayNames : MonoBehaviour
 		//Nomes em inglês
 		{"Antarctic", new List<string>{"Antarctic", "Antártica"}},
 		{"Afeghanistan", new List<string>{"Afghanistan", "Afeganistão"}},
-		{"Albany", new List<string>{"Albany", "Albania"}},
+		{"Albany", new List<string>{"Albania", "Albania"}},
 		{"Cote Divoire", new List<string>{"Cote d'Ivoire", "Costa do Marfim"}},
 		{"Bosnia Herzegovina", new List<string>{"Bosnia Herzegovina", "Bosnia Herzegovina"}},
-		{"Antartic", new List<string>{"Antartic", "Antartica"}},
+		{"Antartic", new List<string>{"Antarctic", "Antártica"}},
 		{"Democratic Republic of the Congo", new List<string>{"Congo Democratic Republic", "República Democrática do Congo"}},
 		{"Brunei", new List<string>{"Brunei Darussalam", "Brunei Darussalam"}},
 		{"North Korea", new List<string>{"North Korea", "Coréia do Norte"}},
@@ -387,7 +387,7 @@ public class SelectableObjectsDisplayNames : MonoBehaviour
 		{"DNA_Espiralizado", new List<string>{"DNA models", "Modelos de DNA Espiralizados"}},
 		
 		//Biologia_Filme_3D		
-		{"Cena1_001", new List<string>{"DNA synthesis", "Síntese de RNA"}},
+		{"Cena1_001", new List<string>{"RNA synthesis", "Síntese de RNA"}},
 		{"Cena3_002", new List<string>{"Protein synthesis", "Síntese de proteínas"}},
 		{"tRNA", new List<string>{"tRNA", "RNA transportador"}},
 		
