@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Political map lessons: colors countries by a statistic or by hand-assigned groups and shows the
@@ -140,11 +141,9 @@ public class GeoPoliticaUniqueManager : GeografiaMapasUniqueManager
 			
 			foreach(string s in gastoMilitar.Keys)
 			{
-				// float.Parse uses the current culture, so on a system with a comma decimal
-				// separator "0.53" will not read as 0.53.
-				float nextColor = float.Parse(gastoMilitar[s][0]);
-				float min = float.Parse(gastoMilitar["min"][0]);
-				float max = float.Parse(gastoMilitar["max"][0]);
+				float nextColor = float.Parse(gastoMilitar[s][0], CultureInfo.InvariantCulture);
+				float min = float.Parse(gastoMilitar["min"][0], CultureInfo.InvariantCulture);
+				float max = float.Parse(gastoMilitar["max"][0], CultureInfo.InvariantCulture);
 				// The loop also visits "min" and "max", so SetCountryColor is called with those
 				// names too.
 				SetCountryColor(s, GetColorForValue(nextColor, min, max));
@@ -159,9 +158,9 @@ public class GeoPoliticaUniqueManager : GeografiaMapasUniqueManager
 			
 			foreach(string s in contingenteMilitar.Keys)
 			{
-				float nextColor = float.Parse(contingenteMilitar[s][0]);
-				float min = float.Parse(contingenteMilitar["min"][0]);
-				float max = float.Parse(contingenteMilitar["max"][0]);
+				float nextColor = float.Parse(contingenteMilitar[s][0], CultureInfo.InvariantCulture);
+				float min = float.Parse(contingenteMilitar["min"][0], CultureInfo.InvariantCulture);
+				float max = float.Parse(contingenteMilitar["max"][0], CultureInfo.InvariantCulture);
 				SetCountryColor(s, GetColorForValue(nextColor, min, max));
 			}
 						
@@ -174,9 +173,9 @@ public class GeoPoliticaUniqueManager : GeografiaMapasUniqueManager
 			
 			foreach(string s in PIB.Keys)
 			{
-				float nextColor = float.Parse(PIB[s][0]);
-				float min = float.Parse(PIB["min"][0]);
-				float max = float.Parse(PIB["max"][0]);
+				float nextColor = float.Parse(PIB[s][0], CultureInfo.InvariantCulture);
+				float min = float.Parse(PIB["min"][0], CultureInfo.InvariantCulture);
+				float max = float.Parse(PIB["max"][0], CultureInfo.InvariantCulture);
 				SetCountryColor(s, GetColorForValue(nextColor, min, max));
 			}
 						
@@ -189,9 +188,9 @@ public class GeoPoliticaUniqueManager : GeografiaMapasUniqueManager
 			
 			foreach(string s in perCapitaPIB.Keys)
 			{
-				float nextColor = float.Parse(perCapitaPIB[s][0]);
-				float min = float.Parse(perCapitaPIB["min"][0]);
-				float max = float.Parse(perCapitaPIB["max"][0]);
+				float nextColor = float.Parse(perCapitaPIB[s][0], CultureInfo.InvariantCulture);
+				float min = float.Parse(perCapitaPIB["min"][0], CultureInfo.InvariantCulture);
+				float max = float.Parse(perCapitaPIB["max"][0], CultureInfo.InvariantCulture);
 				SetCountryColor(s, GetColorForValue(nextColor, min, max));
 			}
 						

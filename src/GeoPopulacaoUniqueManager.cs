@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Population map lessons, using the same table format and coloring as the political map.
@@ -107,9 +108,9 @@ public class GeoPopulacaoUniqueManager : GeografiaMapasUniqueManager
 			
 			foreach(string s in populacaoTotal.Keys)
 			{
-				float nextColor = float.Parse(populacaoTotal[s][0]);
-				float min = float.Parse(populacaoTotal["min"][0]);
-				float max = float.Parse(populacaoTotal["max"][0]);
+				float nextColor = float.Parse(populacaoTotal[s][0], CultureInfo.InvariantCulture);
+				float min = float.Parse(populacaoTotal["min"][0], CultureInfo.InvariantCulture);
+				float max = float.Parse(populacaoTotal["max"][0], CultureInfo.InvariantCulture);
 				// "min" and "max" are visited too, as in the other tables.
 				SetCountryColor(s, GetColorForValue(nextColor, min, max));
 			}
@@ -125,9 +126,9 @@ public class GeoPopulacaoUniqueManager : GeografiaMapasUniqueManager
 			
 			foreach(string s in densidadePop.Keys)
 			{
-				float nextColor = float.Parse(densidadePop[s][0]);
-				float min = float.Parse(densidadePop["min"][0]);
-				float max = float.Parse(densidadePop["max"][0]);
+				float nextColor = float.Parse(densidadePop[s][0], CultureInfo.InvariantCulture);
+				float min = float.Parse(densidadePop["min"][0], CultureInfo.InvariantCulture);
+				float max = float.Parse(densidadePop["max"][0], CultureInfo.InvariantCulture);
 				SetCountryColor(s, GetColorForValue(nextColor, min, max));
 			}
 			

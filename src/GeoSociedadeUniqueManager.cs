@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class GeoSociedadeUniqueManager : GeografiaMapasUniqueManager
@@ -1785,11 +1786,11 @@ public class GeoSociedadeUniqueManager : GeografiaMapasUniqueManager
                 {
                     // Column 0 is parsed as a float written with a dot. Column 1 is display text
                     // with comma decimals and is never parsed here.
-                    float value = float.Parse(percentualAgri[pais][0]);
+                    float value = float.Parse(percentualAgri[pais][0], CultureInfo.InvariantCulture);
                     // The bounds are parsed again on every pass of the loop. They always come from
                     // the same "min"/"max" rows of the same table.
-                    float min = float.Parse(percentualAgri["min"][0]);
-                    float max = float.Parse(percentualAgri["max"][0]);
+                    float min = float.Parse(percentualAgri["min"][0], CultureInfo.InvariantCulture);
+                    float max = float.Parse(percentualAgri["max"][0], CultureInfo.InvariantCulture);
                     SetCountryColor(pais, GetColorForValue(value, min, max));
                 }
 
@@ -1820,9 +1821,9 @@ public class GeoSociedadeUniqueManager : GeografiaMapasUniqueManager
                 SetWholeMapToColor(new Color(0.7f, 0.7f, 0.7f));
                 foreach (string pais in percentualIndustria.Keys)
                 {
-                    float value = float.Parse(percentualIndustria[pais][0]);
-                    float min = float.Parse(percentualIndustria["min"][0]);
-                    float max = float.Parse(percentualIndustria["max"][0]);
+                    float value = float.Parse(percentualIndustria[pais][0], CultureInfo.InvariantCulture);
+                    float min = float.Parse(percentualIndustria["min"][0], CultureInfo.InvariantCulture);
+                    float max = float.Parse(percentualIndustria["max"][0], CultureInfo.InvariantCulture);
                     SetCountryColor(pais, GetColorForValue(value, min, max));
                 }
 
@@ -1838,9 +1839,9 @@ public class GeoSociedadeUniqueManager : GeografiaMapasUniqueManager
                 SetWholeMapToColor(new Color(0.7f, 0.7f, 0.7f));
                 foreach (string pais in percentualServico.Keys)
                 {
-                    float value = float.Parse(percentualServico[pais][0]);
-                    float min = float.Parse(percentualServico["min"][0]);
-                    float max = float.Parse(percentualServico["max"][0]);
+                    float value = float.Parse(percentualServico[pais][0], CultureInfo.InvariantCulture);
+                    float min = float.Parse(percentualServico["min"][0], CultureInfo.InvariantCulture);
+                    float max = float.Parse(percentualServico["max"][0], CultureInfo.InvariantCulture);
                     SetCountryColor(pais, GetColorForValue(value, min, max));
                 }
 
@@ -1855,9 +1856,9 @@ public class GeoSociedadeUniqueManager : GeografiaMapasUniqueManager
                 SetWholeMapToColor(new Color(0.7f, 0.7f, 0.7f));
                 foreach (string pais in populacaoUrbana.Keys)
                 {
-                    float value = float.Parse(populacaoUrbana[pais][0]);
-                    float min = float.Parse(populacaoUrbana["min"][0]);
-                    float max = float.Parse(populacaoUrbana["max"][0]);
+                    float value = float.Parse(populacaoUrbana[pais][0], CultureInfo.InvariantCulture);
+                    float min = float.Parse(populacaoUrbana["min"][0], CultureInfo.InvariantCulture);
+                    float max = float.Parse(populacaoUrbana["max"][0], CultureInfo.InvariantCulture);
                     SetCountryColor(pais, GetColorForValue(value, min, max));
                 }
 
@@ -1879,9 +1880,9 @@ public class GeoSociedadeUniqueManager : GeografiaMapasUniqueManager
                 SetWholeMapToColor(new Color(0.7f, 0.7f, 0.7f));
                 foreach (string pais in consumoEnergia.Keys)
                 {
-                    float value = float.Parse(consumoEnergia[pais][0]);
-                    float min = float.Parse(consumoEnergia["min"][0]);
-                    float max = float.Parse(consumoEnergia["max"][0]);
+                    float value = float.Parse(consumoEnergia[pais][0], CultureInfo.InvariantCulture);
+                    float min = float.Parse(consumoEnergia["min"][0], CultureInfo.InvariantCulture);
+                    float max = float.Parse(consumoEnergia["max"][0], CultureInfo.InvariantCulture);
                     SetCountryColor(pais, GetColorForValue(value, min, max));
                 }
 
@@ -1893,9 +1894,9 @@ public class GeoSociedadeUniqueManager : GeografiaMapasUniqueManager
                 SetWholeMapToColor(new Color(0.7f, 0.7f, 0.7f));
                 foreach (string pais in consumoEnergiaPerCapita.Keys)
                 {
-                    float value = float.Parse(consumoEnergiaPerCapita[pais][0]);
-                    float min = float.Parse(consumoEnergiaPerCapita["min"][0]);
-                    float max = float.Parse(consumoEnergiaPerCapita["max"][0]);
+                    float value = float.Parse(consumoEnergiaPerCapita[pais][0], CultureInfo.InvariantCulture);
+                    float min = float.Parse(consumoEnergiaPerCapita["min"][0], CultureInfo.InvariantCulture);
+                    float max = float.Parse(consumoEnergiaPerCapita["max"][0], CultureInfo.InvariantCulture);
                     SetCountryColor(pais, GetColorForValue(value, min, max));
                 }
 
@@ -1910,9 +1911,9 @@ public class GeoSociedadeUniqueManager : GeografiaMapasUniqueManager
                 SetWholeMapToColor(new Color(0.7f, 0.7f, 0.7f));
                 foreach (string pais in prodEnergiaHidro.Keys)
                 {
-                    float value = float.Parse(prodEnergiaHidro[pais][0]);
-                    float min = float.Parse(prodEnergiaHidro["min"][0]);
-                    float max = float.Parse(prodEnergiaHidro["max"][0]);
+                    float value = float.Parse(prodEnergiaHidro[pais][0], CultureInfo.InvariantCulture);
+                    float min = float.Parse(prodEnergiaHidro["min"][0], CultureInfo.InvariantCulture);
+                    float max = float.Parse(prodEnergiaHidro["max"][0], CultureInfo.InvariantCulture);
                     SetCountryColor(pais, GetColorForValue(value, min, max));
                 }
 
@@ -1924,9 +1925,9 @@ public class GeoSociedadeUniqueManager : GeografiaMapasUniqueManager
                 SetWholeMapToColor(new Color(0.7f, 0.7f, 0.7f));
                 foreach (string pais in prodEnergiaNuclear.Keys)
                 {
-                    float value = float.Parse(prodEnergiaNuclear[pais][0]);
-                    float min = float.Parse(prodEnergiaNuclear["min"][0]);
-                    float max = float.Parse(prodEnergiaNuclear["max"][0]);
+                    float value = float.Parse(prodEnergiaNuclear[pais][0], CultureInfo.InvariantCulture);
+                    float min = float.Parse(prodEnergiaNuclear["min"][0], CultureInfo.InvariantCulture);
+                    float max = float.Parse(prodEnergiaNuclear["max"][0], CultureInfo.InvariantCulture);
                     SetCountryColor(pais, GetColorForValue(value, min, max));
                 }
 
@@ -1938,9 +1939,9 @@ public class GeoSociedadeUniqueManager : GeografiaMapasUniqueManager
                 SetWholeMapToColor(new Color(0.7f, 0.7f, 0.7f));
                 foreach (string pais in prodEnergiaGas.Keys)
                 {
-                    float value = float.Parse(prodEnergiaGas[pais][0]);
-                    float min = float.Parse(prodEnergiaGas["min"][0]);
-                    float max = float.Parse(prodEnergiaGas["max"][0]);
+                    float value = float.Parse(prodEnergiaGas[pais][0], CultureInfo.InvariantCulture);
+                    float min = float.Parse(prodEnergiaGas["min"][0], CultureInfo.InvariantCulture);
+                    float max = float.Parse(prodEnergiaGas["max"][0], CultureInfo.InvariantCulture);
                     SetCountryColor(pais, GetColorForValue(value, min, max));
                 }
 
@@ -1952,9 +1953,9 @@ public class GeoSociedadeUniqueManager : GeografiaMapasUniqueManager
                 SetWholeMapToColor(new Color(0.7f, 0.7f, 0.7f));
                 foreach (string pais in prodEnergiaRenov.Keys)
                 {
-                    float value = float.Parse(prodEnergiaRenov[pais][0]);
-                    float min = float.Parse(prodEnergiaRenov["min"][0]);
-                    float max = float.Parse(prodEnergiaRenov["max"][0]);
+                    float value = float.Parse(prodEnergiaRenov[pais][0], CultureInfo.InvariantCulture);
+                    float min = float.Parse(prodEnergiaRenov["min"][0], CultureInfo.InvariantCulture);
+                    float max = float.Parse(prodEnergiaRenov["max"][0], CultureInfo.InvariantCulture);
                     SetCountryColor(pais, GetColorForValue(value, min, max));
                 }
 
@@ -1970,9 +1971,9 @@ public class GeoSociedadeUniqueManager : GeografiaMapasUniqueManager
                 SetWholeMapToColor(new Color(0.7f, 0.7f, 0.7f));
                 foreach (string pais in emissaoCO2.Keys)
                 {
-                    float value = float.Parse(emissaoCO2[pais][0]);
-                    float min = float.Parse(emissaoCO2["min"][0]);
-                    float max = float.Parse(emissaoCO2["max"][0]);
+                    float value = float.Parse(emissaoCO2[pais][0], CultureInfo.InvariantCulture);
+                    float min = float.Parse(emissaoCO2["min"][0], CultureInfo.InvariantCulture);
+                    float max = float.Parse(emissaoCO2["max"][0], CultureInfo.InvariantCulture);
                     SetCountryColor(pais, GetColorForValue(value, min, max));
                 }
 

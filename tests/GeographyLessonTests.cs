@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -54,6 +55,7 @@ public class GeographyLessonTests
     static GameObject Plaque(string country) { return Go(country).transform.Find("NamePlaque").gameObject; }
     void Next(int times) { for (int i = 0; i < times; i++) { LessonScene.Click("NextTopicBtn"); scene.Run(1); } }
     void Step(int lesson, int part, int step) { scene.Lesson.StepWasSelected(lesson, part, step); scene.Run(1); }
+    static void PtBR() { CultureInfo.CurrentCulture = new CultureInfo("pt-BR"); }
     void Pick(string name) { scene.RunSeconds(2f); scene.DoubleClick(scene.ScreenPointOf(Go(name))); }
 
     // J37 physical geography: renamed menu button, first item and regular globe; each step its item, details and coloured highlights; tectonic globe in 0/1.
@@ -165,37 +167,45 @@ public class GeographyLessonTests
         Assert.Equal("", Shown("NamePlaque"));
     }
 
-    // J40 statistics maps: a step restores the map colours, another greys it and shades the table's countries (lower is lighter).
+    // J40 statistics maps: a step restores the map colours, another greys it and shades the table's countries (lower is lighter), read alike under a comma-decimal culture.
     [Fact]
     public void StatisticsMaps()
     {
-        Map<GeoPoliticaUniqueManager>();
-        Next(1);
-        Assert.Equal(new Color(0.5921569f, 0.5137255f, 0.627451f), Col("Brazil"));
-        Assert.Equal(new Color(0.6627451f, 0.6627451f, 0.6627451f), Col("Antarctica"));
-        Assert.Equal("", Shown("Overlay"));
-        Next(3);
-        Assert.Equal("Overlay1", Shown("Overlay"));
-        Assert.Equal(1f - (0.12f + 0.0659f) / 1.2674f, Col("Brazil").r, 4);
-        Assert.Equal(1f, Col("Brazil").b);
-        Assert.True(Col("Brazil").r > Col("USA").r && Col("USA").r > Col("Saudi Arabia").r);
-        Assert.Equal(new Color(0.7f, 0.7f, 0.7f), Col("Chile"));
-        Next(2);
-        Assert.Equal("Overlay3", Shown("Overlay"));
-        Assert.Equal(1f - (1f + 0.0304f) / 1.3653f, Col("USA").r, 4);
+        try
+        {
+            Map<GeoPoliticaUniqueManager>();
+            PtBR();
+            Next(1);
+            Assert.Equal(new Color(0.5921569f, 0.5137255f, 0.627451f), Col("Brazil"));
+            Assert.Equal(new Color(0.6627451f, 0.6627451f, 0.6627451f), Col("Antarctica"));
+            Assert.Equal("", Shown("Overlay"));
+            Next(3);
+            Assert.Equal("Overlay1", Shown("Overlay"));
+            Assert.Equal(1f - (0.12f + 0.0659f) / 1.2674f, Col("Brazil").r, 4);
+            Assert.Equal(1f, Col("Brazil").b);
+            Assert.True(Col("Brazil").r > Col("USA").r && Col("USA").r > Col("Saudi Arabia").r);
+            Assert.Equal(new Color(0.7f, 0.7f, 0.7f), Col("Chile"));
+            Next(2);
+            Assert.Equal("Overlay3", Shown("Overlay"));
+            Assert.Equal(1f - (1f + 0.0304f) / 1.3653f, Col("USA").r, 4);
 
-        Map<GeoPopulacaoUniqueManager>();
-        Next(1);
-        Assert.Equal("Overlay0 Overlay2", Shown("Overlay"));
-        Assert.Null(scene.SelectManager.GetSelected());
-        Assert.Equal(new Color(0.627451f, 0.627451f, 0.627451f), Col("Brazil"));
-        Next(1);
-        Assert.Equal("Overlay4", Shown("Overlay"));
-        Assert.True(Col("USA").r > Col("China").r);
+            Map<GeoPopulacaoUniqueManager>();
+            PtBR();
+            Next(1);
+            Assert.Equal("Overlay0 Overlay2", Shown("Overlay"));
+            Assert.Null(scene.SelectManager.GetSelected());
+            Assert.Equal(new Color(0.627451f, 0.627451f, 0.627451f), Col("Brazil"));
+            Next(1);
+            Assert.Equal("Overlay4", Shown("Overlay"));
+            Assert.True(Col("USA").r > Col("China").r);
+            Assert.Equal(1f - (0.22f + 0.0171f) / 1.1351f, Col("USA").r, 4);
 
-        Map<GeoSociedadeUniqueManager>();
-        Next(9);
-        Assert.Equal("Overlay10", Shown("Overlay"));
-        Assert.Equal(1f - (0.77f + 0.5294f) / 1.9608f, Col("Brazil").r, 4);
+            Map<GeoSociedadeUniqueManager>();
+            PtBR();
+            Next(9);
+            Assert.Equal("Overlay10", Shown("Overlay"));
+            Assert.Equal(1f - (0.77f + 0.5294f) / 1.9608f, Col("Brazil").r, 4);
+        }
+        finally { CultureInfo.CurrentCulture = CultureInfo.InvariantCulture; }
     }
 }
