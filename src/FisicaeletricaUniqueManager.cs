@@ -270,7 +270,7 @@ public class FisicaEletricaUniqueManager : UniqueLessonManager
 			cameraHover.MoveCameraToSpot(raiosGamaCameraPos);
 			break;
 		case (int) Scene.motor:
-			cameraHover.distance = (raiosGamaCameraPos.transform.position - raiosGamaCenter.transform.position).magnitude;
+			cameraHover.distance = (motorCameraPos.transform.position - motorCenter.transform.position).magnitude;
 			cameraHover.maxDist = cameraHover.distance;
 			cameraHover.MoveCameraToSpot(motorCameraPos);
 			break;
@@ -1298,7 +1298,7 @@ public class FisicaEletricaUniqueManager : UniqueLessonManager
                 if (parentObj == reostato) topicManager.SelectStep(0, 6, 0);
                 if (parentObj == eletrolise) topicManager.SelectStep(0, 7, 0);
                 if (parentObj == bussola) topicManager.SelectStep(0, 8, 0);
-                if (parentObj == seccaoFio) topicManager.SelectStep(0, 4, 1);
+                if (parentObj == seccaoFio) topicManager.SelectStep(0, 4, 2);
                 return;
         }	
 		

@@ -100,6 +100,9 @@ public class PhysicsLabLessonTests
         Assert.Equal(new[] { Root("circuitoChave"), Root("seccaoFio") }, Shown());
         Assert.Equal("On", Ctrl("circuitoChave").currentAnimation().name);
         Assert.Equal(Go(Root("seccaoFio")).transform.position + Vector3.forward, scene.MainCamera.transform.position);
+        scene.DoubleClick(scene.ScreenPointOf(Go(Root("seccaoFio"))));
+        scene.RunSeconds(0.6f);
+        Assert.Equal(2, tm.step);
 
         Step(0, 0);
         Assert.Equal(new[] { Root("raiosGama") }, Shown());
@@ -112,6 +115,12 @@ public class PhysicsLabLessonTests
             Assert.Equal(new[] { Root(f.Substring(2)) }, Shown());
             Assert.Same(Ctrl(f.Substring(2)), scene.AnimationManager.GetAnimator());
         }
+        // A motor step chosen while annotating orbits at the motor's own camera spot, 9 from its centre, once annotation ends.
+        LessonScene.Click("AnnotationBtn");
+        Step(5, 0);
+        LessonScene.Click("AnnotationBtn");
+        scene.RunSeconds(1f);
+        Assert.Equal(new[] { 9f, 9f }, new[] { scene.CameraHover.distance, scene.CameraHover.maxDist });
     }
 
     [Fact] // J31 rule: while an experiment plays, Update follows its clip time (gamma pause near 3 s, charges at half the clip, electrolysis cube from 4 s, rheostat lamp after 3 s)
