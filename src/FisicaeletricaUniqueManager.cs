@@ -693,7 +693,7 @@ public class FisicaEletricaUniqueManager : UniqueLessonManager
 		bastaoEletroscopioGlow.Stop();
 		eletroscopioState = 0;
 		eletroscopioTotalPlayTime = eletroscopioAnimCtrl.GetTotalAnimationTime();
-		if(eletroscopio) activeSceneGo = eletroscopio;
+		if(eletroscopio.activeInHierarchy) activeSceneGo = eletroscopio;
 	}
 	
 	private void EletroscopioUpdate(){
