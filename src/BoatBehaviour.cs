@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Boat half of the vector lesson. Each frame it draws the boat arrow (plus a second arrow chained
-/// to it in Sum and Sub) and moves the "everything" root according to manager.boatState.
+/// to it in Sum and Sub), or no arrow in Projection, and moves the "everything" root according to
+/// manager.boatState.
 /// </summary>
 public class BoatBehaviour : MonoBehaviour {
 
@@ -214,7 +215,7 @@ public class BoatBehaviour : MonoBehaviour {
 			
 			Vector3 resultingSumVelocity = new Vector3(cosine*0.1f, 0, sine*0.1f);
 			everything.transform.Translate(RotatedVector(new Vector3(-resultingSumVelocity.x, 0, -resultingSumVelocity.z)));
-		} else if(manager.boatState == VetorialUniqueManager.BoatVectorState.Idle) {
+		} else if(manager.boatState == VetorialUniqueManager.BoatVectorState.Projection) {
 			secondAux.SetActive(false);
 			lr.SetVertexCount(0);
 		}

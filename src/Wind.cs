@@ -141,7 +141,7 @@ public class Wind : MonoBehaviour {
 			
 			// Snaps to the parent, then moves 20 units along local left.
 			this.transform.Translate(Vector3.left*20);
-		} else if(manager.boatState == VetorialUniqueManager.BoatVectorState.Idle) {
+		} else if(manager.boatState == VetorialUniqueManager.BoatVectorState.Projection) {
 			lr.SetVertexCount(0);
 			this.transform.position = this.transform.parent.position + new Vector3(0, 2, 0);
 		}

@@ -251,5 +251,9 @@ public class MotionLessonTests
         world.position = ideal + new Vector3(100f, 0f, 0f);
         scene.Run(1);
         Assert.Equal(0.1414f, (world.position - ideal).magnitude, 4);
+
+        Step(0, 0, 0);
+        Assert.Equal(new[] { 0, 0 }, new[] { m.boat.lr.positionCount, m.wind.lr.positionCount }); // Projection draws no arrow
+        Assert.Equal(0f, Vector3.Distance(m.boat.transform.position + new Vector3(0f, 2f, 0f), m.wind.transform.position), 4);
     }
 }
