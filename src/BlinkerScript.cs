@@ -5,6 +5,7 @@ public class BlinkerScript : MonoBehaviour
 	public float period;	
 	public int numberOfBlinks;
 	private int blinks = 0;
+	private float lastPhase = 0;
 	public Color startColor;
 	public Color endColor;
 	
@@ -14,11 +15,11 @@ public class BlinkerScript : MonoBehaviour
 		if ((numberOfBlinks != -1) && (blinks >= numberOfBlinks))
 			return;
 		
-		// A blink counts when the phase is within 0.03 s of period, which requires a FixedUpdate
-		// in that window.
-		if ((numberOfBlinks != -1) && (Mathf.Abs(Time.time % period - period) < 0.03f)) {
+		// A blink counts once per cycle, when the phase wraps below the last FixedUpdate's.
+		if ((numberOfBlinks != -1) && (Time.time % period < lastPhase)) {
 			blinks++;
 		}
+		lastPhase = Time.time % period;
 
 		// Triangle wave: 0 at cycle start, 1 at half, 0 at end. Period 2 and phase 0.5 give 1 -
 		// 0.5/2*2 = 0.5.
@@ -37,6 +38,7 @@ public class BlinkerScript : MonoBehaviour
 	public void reset ()
 	{
 		blinks = 0;
+		lastPhase = 0;
 	}	
 	
 	public void OnEnable ()

@@ -33,7 +33,7 @@ public class EffectsAndHelpersTests
         return cam;
     }
 
-    static void Run(float seconds) { UnityHost.RunSeconds(seconds); Assert.Empty(UnityHost.LoggedExceptions); }
+    static void Run(float seconds, float step = 0.02f) { UnityHost.RunSeconds(seconds, step); Assert.Empty(UnityHost.LoggedExceptions); }
 
     static void Near(float expected, float actual) { Assert.InRange(actual, expected - 0.01f, expected + 0.01f); }
 
@@ -73,7 +73,8 @@ public class EffectsAndHelpersTests
         blinker.enabled = true;
         Run(0.5f);
         Near(1f, lamp.renderer.material.color.r);
-        Run(1f);
+        Run(1f, 0.01f); // several FixedUpdates fall in a cycle's last 0.03 s, yet one blink is counted
+        Near(1f, lamp.renderer.material.color.r);
         Near(0.25f, water.material.GetTextureOffset("_MainTex").y);
     }
 
