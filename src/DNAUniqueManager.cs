@@ -239,6 +239,10 @@ public class DNAUniqueManager : UniqueLessonManager
 			sinteseRNAAnimCtrl.gameObject.SetActive(false);
 			sinteseProteicaAnimCtrl.gameObject.SetActive(false);
 			sD.SetActive(true);
+				if(animationManager.animMenu)
+				{
+			animationManager.HideAnimationMenu();
+				}
 			break;
 		default:
 			break;
