@@ -52,6 +52,8 @@ public class HammerBehaviour : MonoBehaviour {
 	}
 
 	public void LaunchHammer() {
+		// A launch or spin still waiting from an earlier press would fire over this one.
+		StopAllCoroutines();
 		animatedObject.GetComponent<Animation>().Play("Take 001");
 		currentState = HammerState.Launching;
 		// Restored here because a collision sets it to 0.
@@ -88,6 +90,7 @@ public class HammerBehaviour : MonoBehaviour {
 	}
 
 	public void StartToRotate(float period) {
+		StopAllCoroutines();
 		currentState = HammerState.StartingToSpin;
 		animatedObject.GetComponent<Animation>().Play("Take 003");
 		foreach(AnimationState state in animatedObject.gameObject.GetComponent<Animation>()) {
