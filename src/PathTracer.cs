@@ -118,12 +118,14 @@ public class PathTracer : MonoBehaviour {
 		if(line){
 			List<Vector3> positions = line.GetPositions();
 			line.RemoveAllPointsBefore(positions.Count);
+			// Start below pushes the trace material back in the queue again; this undoes its last push.
+			if(gameObject.GetComponent<AlterMaterialRenderQueue>() != null)
+				traceMaterial.renderQueue -= gameObject.GetComponent<AlterMaterialRenderQueue>().pushBackInQueueBy;
+			Object.Destroy(line.gameObject);
 		}
 		
-		Object.Destroy(line);
-		
-		// Start builds a fresh line, so Clear leaves a new one-point trail at the current
-		// position.
+		// Start builds a fresh line on a new child, so Clear leaves a new one-point trail at the
+		// current position.
 		Start();
 	}
 	
