@@ -65,11 +65,12 @@ public class movimento_retilineoUniqueManager : UniqueLessonManager
         Debug.Log("Lesson: " + lesson + "; Part: " + part + "; Step: " + step);
         // Every step starts by destroying the trails the previous step made. Without this, old
         // trails stay on screen and new ones pile up. AlexisTail is a component on Alexis, so
-        // destroying it removes only the renderer and leaves the runner.
+        // destroying it removes only the renderer and leaves the runner. The other trails' own
+        // material copies go with them.
         if (AlexisTail != null) GameObject.DestroyImmediate(AlexisTail);
-        if (AlexisTail1 != null) GameObject.DestroyImmediate(AlexisTail1);
-        if (AlexisTail2 != null) GameObject.DestroyImmediate(AlexisTail2);
-        if (AlexisTail3 != null) GameObject.DestroyImmediate(AlexisTail3);
+        if (AlexisTail1 != null) { Destroy(AlexisTail1.renderer.material); GameObject.DestroyImmediate(AlexisTail1); }
+        if (AlexisTail2 != null) { Destroy(AlexisTail2.renderer.material); GameObject.DestroyImmediate(AlexisTail2); }
+        if (AlexisTail3 != null) { Destroy(AlexisTail3.renderer.material); GameObject.DestroyImmediate(AlexisTail3); }
         // Setting the state to 0 stops Update from extending or chaining trails until a step below
         // sets a new state.
         AlexisState = 0;
