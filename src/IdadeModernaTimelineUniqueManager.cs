@@ -113,8 +113,8 @@ public class IdadeModernaTimelineUniqueManager : UniqueLessonManager, HistoryTim
 
     /// <summary>
     /// Activates only the ruler named mapName and hides every other one. The selector is limited to
-    /// that ruler's range and centred in it. If no name matches, selected keeps its old value but
-    /// every map is hidden.
+    /// that ruler's range, its interval kept where it is as far as that range allows. If no name
+    /// matches, selected keeps its old value but every map is hidden.
     /// </summary>
     public void SelectMap(string mapName)
     {
