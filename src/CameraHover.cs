@@ -276,13 +276,13 @@ public class CameraHover : MonoBehaviour {
 		if(t == null){
 			return;
 		}
-		// The target is not moved here; it glides to idealTargetPosition during the tween, while
-		// the camera end point is computed from the target's current position.
+		// The target is not moved here; it glides to idealTargetPosition during the tween, and
+		// the camera end point is computed from that new position.
 		idealTargetPosition = t.position;
 		target.transform.rotation = t.rotation;
 		tweenTime = totalTweenTime;
 		
-		idealCameraPosition = target.transform.position + target.transform.forward*distance;
+		idealCameraPosition = idealTargetPosition + target.transform.forward*distance;
 		
 		transform.LookAt(target.transform);
 	}

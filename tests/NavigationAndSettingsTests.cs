@@ -137,6 +137,10 @@ public class NavigationAndSettingsTests
         Assert.NotEqual(new Vector3(0f, 2f, 4f), s.MainCamera.transform.position);
         s.RunSeconds(0.5f);
         Assert.Equal(new Vector3(0f, 2f, 4f), s.MainCamera.transform.position);
+        float d = s.CameraHover.distance;
+        s.CameraHover.LookAt(virus.transform);
+        s.RunSeconds(0.6f);
+        Near(new Vector3(2f, 0f, d), s.MainCamera.transform.position);
     }
 
     [Fact] // J14: CameraOrbit follows its target, comes closer past a wall, zooms and orbits within its limits
