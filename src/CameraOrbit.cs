@@ -44,11 +44,10 @@ void LateUpdate ()
     // Scroll is multiplied by 50 and clamped, by default to [0.5, 15].
     orbitDistance = Mathf.Clamp(orbitDistance - Input.GetAxis("Mouse ScrollWheel") * 50, orbitDistanceMin, orbitDistanceMax);
     RaycastHit hit;
-    // Geometry between target and camera shortens the distance by the hit distance. This runs
-    // after the clamp, so the result can fall below orbitDistanceMin and carries into the next
-    // frame.
+    // Geometry between target and camera brings the distance in to the hit, no nearer than
+    // orbitDistanceMin; the result carries into the next frame.
     if (Physics.Linecast(objectToFollow.position, transform.position, out hit))
-      orbitDistance -=  hit.distance;
+      orbitDistance = Mathf.Clamp(hit.distance, orbitDistanceMin, orbitDistance);
     
     Vector3 negDistance = new Vector3(0, 0, -orbitDistance);
     Vector3 position = rotation * negDistance + objectToFollow.position;

@@ -155,8 +155,8 @@ public class NavigationAndSettingsTests
         wall.transform.position = new Vector3(0f, 0f, -2f);
         wall.GetComponent<BoxCollider>().size = new Vector3(4f, 4f, 0.2f);
         UnityHost.RunFrames(5);
-        Near(new Vector3(0f, 0f, -1.2f), cam.transform.position);
-        UnityEngine.Object.Destroy(wall);
+        Near(new Vector3(0f, 0f, -1.9f), cam.transform.position);
+        UnityEngine.Object.DestroyImmediate(wall);
         Action<string, float> axis = (name, value) => { UnityHost.SetAxis(name, value); UnityHost.Frame(); UnityHost.SetAxis(name, 0f); };
         axis("Mouse ScrollWheel", -1f);
         Assert.Equal(15f, cam.transform.position.magnitude, 3);
