@@ -33,11 +33,14 @@ public class LessonMenuSlider : MonoBehaviour {
 
 		topY = transform.localPosition.y;
 		
-		float botY = topY;
+		float botY = 0;
 
-		// Finds the lowest child bottom edge, using each child's Y scale as its height.
+		// Finds the lowest child bottom edge below this transform's origin, using each child's Y
+		// scale as its height.
 		Component[] children = gameObject.GetComponentsInChildren(typeof(Transform));
 		foreach(Transform child in children) {
+			if(child == transform)
+				continue;
 
 			float yScale = 0;
 			yScale = child.localScale.y;

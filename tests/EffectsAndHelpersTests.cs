@@ -206,6 +206,20 @@ public class EffectsAndHelpersTests
         }
     }
 
+    // J20: the lesson list scrolls by its content past the view (plus the margin), wherever it sits.
+    [Fact]
+    public void LessonListScrollsByItsContent()
+    {
+        UnityHost.Reset();
+        GameObject list = Obj("Lessons", typeof(UIAnchor), typeof(LessonMenuSlider));
+        list.transform.localPosition = new Vector3(0f, -400f, 0f);
+        LessonScene.Node(list, "HierarchyMenuBackground").transform.localScale = new Vector3(200f, 300f, 1f);
+        LessonScene.Node(list, "lesson000").transform.localScale = new Vector3(200f, 40f, 1f);
+        Run(0.02f);
+        for (int i = 0; i < 40; i++) list.GetComponent<LessonMenuSlider>().Drag(new Vector2(0f, 1f));
+        Near(-388f, list.transform.localPosition.y);
+    }
+
     // J20: the language sprite, the clock label and the data bar.
     [Fact]
     public void SpriteClockAndDataBarShowTheirData()
