@@ -346,8 +346,12 @@ public class SelectableObject : MonoBehaviour {
 		//is it a multi-highlight object?
 		else if(highlights != null){
 			// Each entry is borrowed into the highlight field so the single-object branch handles
-			// it. The field is cleared afterwards so later calls come back to this branch.
+			// it. The field is cleared afterwards so later calls come back to this branch. Empty or
+			// destroyed entries are skipped, since borrowing them would come back here.
 			foreach(GameObject g in highlights){
+				if(g == null){
+					continue;
+				}
 				highlight = g;
 				HighlightSingle(isHighlighted, color);
 			}

@@ -167,7 +167,12 @@ public class LessonSceneTests
     [Fact] // J7: in highlight mode each click toggles the object's highlight in the chosen colour; colour buttons move the indicator
     public void HighlightModeTogglesInTheChosenColour()
     {
-        LessonScene s = LessonScene.Build();
+        LessonScene s = LessonScene.Build(so =>
+        {
+            LessonScene.AddDefaultObjects(so);
+            SelectableObject v = so.transform.Find("Virus").GetComponent<SelectableObject>();
+            v.highlights.AddRange(new[] { v.transform.Find("Highlight").gameObject, null }); // a list with an empty slot
+        });
         Press(s, "HighlightBtn", 0.1f);
         Assert.True(LessonScene.Find("HighlightMenu").activeSelf);
         Assert.Equal("HighlightBtnDown", Sprite("HighlightBtn"));
