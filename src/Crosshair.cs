@@ -7,6 +7,7 @@ public class Crosshair : MonoBehaviour {
 	private CameraHover cameraHover;
 
 	private LineRenderer lr1, lr2, lr3;
+	private Material red, green, blue;
 
 	/// <summary>
 	/// Builds three world-axis lines through the focused target, red along Z, green along Y, blue
@@ -33,11 +34,15 @@ public class Crosshair : MonoBehaviour {
 		line2.transform.parent = crosshair.transform;
 		line3.transform.parent = crosshair.transform;
 
-		Material red = new Material(Shader.Find("Transparent/Cutout/Soft Edge Unlit"));
+		// The last crosshair's materials, hidden or gone with its target, are released here.
+		Destroy(red);
+		Destroy(green);
+		Destroy(blue);
+		red = new Material(Shader.Find("Transparent/Cutout/Soft Edge Unlit"));
 		red.color = new Color(1, 0, 0, 0.2f);
-		Material green = new Material(Shader.Find("Transparent/Cutout/Soft Edge Unlit"));
+		green = new Material(Shader.Find("Transparent/Cutout/Soft Edge Unlit"));
 		green.color = new Color(0, 1, 0, 0.2f);
-		Material blue = new Material(Shader.Find("Transparent/Cutout/Soft Edge Unlit"));
+		blue = new Material(Shader.Find("Transparent/Cutout/Soft Edge Unlit"));
 		blue.color = new Color(0, 0, 1, 0.2f);
 
 		lr1 = line1.AddComponent<LineRenderer>();
@@ -101,5 +106,11 @@ public class Crosshair : MonoBehaviour {
 			crosshair = null;
 		}
 
+	}
+
+	void OnDestroy() {
+		Destroy(red);
+		Destroy(green);
+		Destroy(blue);
 	}
 }
