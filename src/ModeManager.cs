@@ -318,6 +318,7 @@ public class ModeManager : MonoBehaviour
 		texture.Apply();
 
 		byte[] bytes = texture.EncodeToPNG();
+		Destroy(texture);
 
 		string now = System.DateTime.Now.ToString("dd.MM.yy -- HH;mm;ss");
 		string fileName = "Screenshot" + now + ".png";
