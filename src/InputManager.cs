@@ -19,6 +19,7 @@ public class InputManager : MonoBehaviour {
 			mouseDrag = Vector2.zero;
 			spread = 0;
 			dragging = false;
+			touchCount = 0;
 			return;
 		}
 		
