@@ -20,34 +20,34 @@ public class ColisoesUniqueManager : UniqueLessonManager {
 	/// </summary>
 	public override void StepWasSelected (int lesson, int part, int step) {
 		if(lesson == 0 && part == 0 && step == 0) {
-			snooker.SelectSituation(0, global::SnookerBehaviour.language.pt);
+			snooker.SelectSituation(0, SnookerBehaviour.language.pt);
 		}
 		else if(lesson == 0 && part == 0 && step == 1) {
-			snooker.SelectSituation(1, global::SnookerBehaviour.language.pt);
+			snooker.SelectSituation(1, SnookerBehaviour.language.pt);
 		}
 		else if(lesson == 0 && part == 0 && step == 2) {
-			snooker.SelectSituation(2, global::SnookerBehaviour.language.pt);
+			snooker.SelectSituation(2, SnookerBehaviour.language.pt);
 		}
 		else if(lesson == 0 && part == 0 && step == 3) {
-			snooker.SelectSituation(3, global::SnookerBehaviour.language.pt);
+			snooker.SelectSituation(3, SnookerBehaviour.language.pt);
 		}
 		else if(lesson == 0 && part == 0 && step == 4) {
-			snooker.SelectSituation(4, global::SnookerBehaviour.language.pt);
+			snooker.SelectSituation(4, SnookerBehaviour.language.pt);
 		}
 		else if(lesson == 0 && part == 0 && step == 5) {
-			snooker.SelectSituation(5, global::SnookerBehaviour.language.pt);
+			snooker.SelectSituation(5, SnookerBehaviour.language.pt);
 		}
 		else if(lesson == 0 && part == 0 && step == 6) {
-			snooker.SelectSituation(6, global::SnookerBehaviour.language.pt);
+			snooker.SelectSituation(6, SnookerBehaviour.language.pt);
 		}
 		else if(lesson == 0 && part == 0 && step == 7) {
-			snooker.SelectSituation(7, global::SnookerBehaviour.language.pt);
+			snooker.SelectSituation(7, SnookerBehaviour.language.pt);
 		}
 		else if(lesson == 0 && part == 0 && step == 8) {
-			snooker.SelectSituation(8, global::SnookerBehaviour.language.pt);
+			snooker.SelectSituation(8, SnookerBehaviour.language.pt);
 		}
 		else if(lesson == 0 && part == 0 && step == 9) {
-			snooker.SelectSituation(9, global::SnookerBehaviour.language.pt);
+			snooker.SelectSituation(9, SnookerBehaviour.language.pt);
 		}
 	}
 
