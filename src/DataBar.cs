@@ -41,7 +41,7 @@ public class DataBar : MonoBehaviour {
 
 		if(cubeRenderer == null)
 		{
-			cubeRenderer = gameObject.GetComponentInChildren<MeshRenderer>() as MeshRenderer;
+			cubeRenderer = gameObject.GetComponentInChildren<MeshRenderer>();
 		}
 		// Cube visibility is applied only while the tween runs.
 		if(showTextOnly)

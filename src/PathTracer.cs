@@ -29,7 +29,7 @@ public class PathTracer : MonoBehaviour {
 		// its own.
 		GameObject go = new GameObject("PathTracer");
 		go.transform.parent = transform;
-		line = (AnnotationLineRenderer) go.AddComponent<AnnotationLineRenderer>();
+		line = go.AddComponent<AnnotationLineRenderer>();
 		line.Init(traceWidthAtTail, traceWidthAtBase, traceMaterial);
 		line.SetPosition(0, transform.position);
 
