@@ -224,32 +224,32 @@ public class IdadeModernaTimelineUniqueManager : UniqueLessonManager, HistoryTim
         }
 
         //assign distance
-        Vector3 max = center;
+        Vector3 top = center;
         // The extremes start at the mean, so each spread is measured from a box that always
         // includes the centre.
-        Vector3 upperLeft = center;
-        Vector3 center0 = center;
-        Vector3 upperRight = center;
+        Vector3 bottom = center;
+        Vector3 left = center;
+        Vector3 right = center;
 
         foreach (TimelineEvent tEvent in selected.mapSO.gameObject.GetComponentsInChildren<TimelineEvent>(true))
         {
             if (tEvent.gameObject.activeInHierarchy)
             {
                 //least x
-                if (tEvent.gameObject.GetComponent<SelectableObject>().GetCenter().position.x < center0.x)
-                    center0 = tEvent.gameObject.GetComponent<SelectableObject>().GetCenter().position;
+                if (tEvent.gameObject.GetComponent<SelectableObject>().GetCenter().position.x < left.x)
+                    left = tEvent.gameObject.GetComponent<SelectableObject>().GetCenter().position;
 
                 //most x
-                if (tEvent.gameObject.GetComponent<SelectableObject>().GetCenter().position.x > upperRight.x)
-                    upperRight = tEvent.gameObject.GetComponent<SelectableObject>().GetCenter().position;
+                if (tEvent.gameObject.GetComponent<SelectableObject>().GetCenter().position.x > right.x)
+                    right = tEvent.gameObject.GetComponent<SelectableObject>().GetCenter().position;
 
                 //least y
-                if (tEvent.gameObject.GetComponent<SelectableObject>().GetCenter().position.y < upperLeft.y)
-                    upperLeft = tEvent.gameObject.GetComponent<SelectableObject>().GetCenter().position;
+                if (tEvent.gameObject.GetComponent<SelectableObject>().GetCenter().position.y < bottom.y)
+                    bottom = tEvent.gameObject.GetComponent<SelectableObject>().GetCenter().position;
 
                 //most y
-                if (tEvent.gameObject.GetComponent<SelectableObject>().GetCenter().position.y > max.y)
-                    max = tEvent.gameObject.GetComponent<SelectableObject>().GetCenter().position;
+                if (tEvent.gameObject.GetComponent<SelectableObject>().GetCenter().position.y > top.y)
+                    top = tEvent.gameObject.GetComponent<SelectableObject>().GetCenter().position;
             }
         }
 
@@ -262,7 +262,7 @@ public class IdadeModernaTimelineUniqueManager : UniqueLessonManager, HistoryTim
         {
             // Spread is the larger of the x and y extents, e.g. x from -3 to 5 and y from -1 to 2
             // gives 8. Adding minObservationDistance * 1.5 gives the ideal distance.
-            selected.mapSO.idealObservationDistance = selected.mapSO.minObservationDistance * 1.5f + Mathf.Max(upperRight.x - center0.x, max.y - upperLeft.y);
+            selected.mapSO.idealObservationDistance = selected.mapSO.minObservationDistance * 1.5f + Mathf.Max(right.x - left.x, top.y - bottom.y);
         }
 
         // Skipped within 0.2 s of a scripted selection, so the focus on a single event from
