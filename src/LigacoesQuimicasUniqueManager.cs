@@ -72,20 +72,20 @@ public class LigacoesQuimicasUniqueManager : UniqueLessonManager {
             // the next 2 seconds. For example, at 3 s it is (3 - 2) / 2 = 0.5. The same factor
             // drives the electron's position, the fading shell and the fading-in charge signs, so
             // all three stay in step.
-            float variable = Mathf.Max(NaClFugitiveEletronTime - 2f, 0f) / 2f;
+            float progress = Mathf.Max(NaClFugitiveEletronTime - 2f, 0f) / 2f;
             // This interpolates linearly between the two marker objects, reading their positions
             // again every frame. Moving either marker in the scene changes the path, even while
             // the animation is running.
-            Vector3 vector3 = new Vector3(NaClFugitiveEletronInitialTransform.transform.position.x + (NaClFugitiveEletronFinalTransform.transform.position.x - NaClFugitiveEletronInitialTransform.transform.position.x)*variable, NaClFugitiveEletronInitialTransform.transform.position.y + (NaClFugitiveEletronFinalTransform.transform.position.y - NaClFugitiveEletronInitialTransform.transform.position.y)*variable, NaClFugitiveEletronInitialTransform.transform.position.z + (NaClFugitiveEletronFinalTransform.transform.position.z - NaClFugitiveEletronInitialTransform.transform.position.z)*variable);
-            NaClFugitiveEletron.transform.position = vector3;
+            Vector3 electronPosition = new Vector3(NaClFugitiveEletronInitialTransform.transform.position.x + (NaClFugitiveEletronFinalTransform.transform.position.x - NaClFugitiveEletronInitialTransform.transform.position.x)*progress, NaClFugitiveEletronInitialTransform.transform.position.y + (NaClFugitiveEletronFinalTransform.transform.position.y - NaClFugitiveEletronInitialTransform.transform.position.y)*progress, NaClFugitiveEletronInitialTransform.transform.position.z + (NaClFugitiveEletronFinalTransform.transform.position.z - NaClFugitiveEletronInitialTransform.transform.position.z)*progress);
+            NaClFugitiveEletron.transform.position = electronPosition;
             // Only the outer shell at index 1 fades, from 0.26 down to 0, which matches the shell
             // alpha set when the step is chosen. The NaClLayerM array must therefore hold at least
             // two entries.
-            NaClLayerM[1].renderer.material.color = new Color(NaClLayerM[1].renderer.material.color.r, NaClLayerM[1].renderer.material.color.g, NaClLayerM[1].renderer.material.color.b, (1f-variable)*0.26f);
+            NaClLayerM[1].renderer.material.color = new Color(NaClLayerM[1].renderer.material.color.r, NaClLayerM[1].renderer.material.color.g, NaClLayerM[1].renderer.material.color.b, (1f-progress)*0.26f);
             
             foreach (GameObject go in NaClSignal) {
                 go.SetActive(true);
-                go.renderer.material.color = new Color(go.renderer.material.color.r, go.renderer.material.color.g, go.renderer.material.color.b, variable);
+                go.renderer.material.color = new Color(go.renderer.material.color.r, go.renderer.material.color.g, go.renderer.material.color.b, progress);
             }
             
             // The state switches only after more than 4 seconds, so the last frame of state 2 can
@@ -114,19 +114,19 @@ public class LigacoesQuimicasUniqueManager : UniqueLessonManager {
         } else if (Al3FState == 2) {
             
             Al3FFugitiveEletronTime = Al3FFugitiveEletronTime + Time.deltaTime;
-            float variable = Mathf.Max(Al3FFugitiveEletronTime - 2f, 0f) / 2f;
+            float progress = Mathf.Max(Al3FFugitiveEletronTime - 2f, 0f) / 2f;
             // Exactly three electrons move, so the three Al3FFugitiveEletron arrays must each hold
             // at least three entries in matching order.
             for (int i = 0; i < 3; i++) {
-                Vector3 vector3 = new Vector3(Al3FFugitiveEletronInitialTransform[i].transform.position.x + (Al3FFugitiveEletronFinalTransform[i].transform.position.x - Al3FFugitiveEletronInitialTransform[i].transform.position.x)*variable, Al3FFugitiveEletronInitialTransform[i].transform.position.y + (Al3FFugitiveEletronFinalTransform[i].transform.position.y - Al3FFugitiveEletronInitialTransform[i].transform.position.y)*variable, Al3FFugitiveEletronInitialTransform[i].transform.position.z + (Al3FFugitiveEletronFinalTransform[i].transform.position.z - Al3FFugitiveEletronInitialTransform[i].transform.position.z)*variable);
-                Al3FFugitiveEletron[i].transform.position = vector3;
+                Vector3 electronPosition = new Vector3(Al3FFugitiveEletronInitialTransform[i].transform.position.x + (Al3FFugitiveEletronFinalTransform[i].transform.position.x - Al3FFugitiveEletronInitialTransform[i].transform.position.x)*progress, Al3FFugitiveEletronInitialTransform[i].transform.position.y + (Al3FFugitiveEletronFinalTransform[i].transform.position.y - Al3FFugitiveEletronInitialTransform[i].transform.position.y)*progress, Al3FFugitiveEletronInitialTransform[i].transform.position.z + (Al3FFugitiveEletronFinalTransform[i].transform.position.z - Al3FFugitiveEletronInitialTransform[i].transform.position.z)*progress);
+                Al3FFugitiveEletron[i].transform.position = electronPosition;
             }
             // Only outer shell 0 fades for Al3F, whereas NaCl fades index 1.
-            Al3FLayerM[0].renderer.material.color = new Color(Al3FLayerM[0].renderer.material.color.r, Al3FLayerM[0].renderer.material.color.g, Al3FLayerM[0].renderer.material.color.b, (1f - variable)*0.26f);
+            Al3FLayerM[0].renderer.material.color = new Color(Al3FLayerM[0].renderer.material.color.r, Al3FLayerM[0].renderer.material.color.g, Al3FLayerM[0].renderer.material.color.b, (1f - progress)*0.26f);
             
             foreach (GameObject go in Al3FSignal) {
                 go.SetActive(true);
-                go.renderer.material.color = new Color(go.renderer.material.color.r, go.renderer.material.color.g, go.renderer.material.color.b, variable);
+                go.renderer.material.color = new Color(go.renderer.material.color.r, go.renderer.material.color.g, go.renderer.material.color.b, progress);
             }
             
             if (Al3FFugitiveEletronTime > 4)
