@@ -1721,7 +1721,7 @@ public class GeoSociedadeUniqueManager : GeografiaMapasUniqueManager
     protected override void Initialize()
     {
         base.Initialize();
-        this.selectManager.Select(map);
+        selectManager.Select(map);
     }
 
     /// <summary>
@@ -1744,7 +1744,7 @@ public class GeoSociedadeUniqueManager : GeografiaMapasUniqueManager
         PutColorOnMap();
         // Every step starts with the map selected. Step 0 of lessons 0 and 1 later clears the
         // selection again.
-        this.selectManager.Select(map);
+        selectManager.Select(map);
         if (lesson == 0)
         {
             // Lesson 0 shows the map without its coloring. Only the shading branch (steps 5 and
@@ -1754,13 +1754,13 @@ public class GeoSociedadeUniqueManager : GeografiaMapasUniqueManager
             // to 0.2–1. The camera is also moved to a distance of 0.8.
             if (step == 0)
             {
-                this.selectManager.Select(null);
-                this.cameraHover.minDist = 0.2f;
-                this.cameraHover.maxDist = 1f;
+                selectManager.Select(null);
+                cameraHover.minDist = 0.2f;
+                cameraHover.maxDist = 1f;
                 // The distance delta is passed as a difference from the current distance. For
                 // example, at distance 1.5 the delta is -0.7, which lands at 0.8 whatever distance
                 // the camera started from.
-                this.cameraHover.UpdateDistanceDelta(-this.cameraHover.distance + 0.8f);
+                cameraHover.UpdateDistanceDelta(-cameraHover.distance + 0.8f);
             }
 
             // Steps 3–4 and steps 0–2 use different overlay pairs. Any other step number falls
@@ -1803,10 +1803,10 @@ public class GeoSociedadeUniqueManager : GeografiaMapasUniqueManager
             TakeColorFromMap();
             if (step == 0)
             {
-                this.selectManager.Select(null);
-                this.cameraHover.minDist = 0.2f;
-                this.cameraHover.maxDist = 1f;
-                this.cameraHover.UpdateDistanceDelta(-this.cameraHover.distance + 0.8f);
+                selectManager.Select(null);
+                cameraHover.minDist = 0.2f;
+                cameraHover.maxDist = 1f;
+                cameraHover.UpdateDistanceDelta(-cameraHover.distance + 0.8f);
             }
 
             // Every step except 6 shows the same overlay pair. Step 6 alone switches to the
