@@ -425,9 +425,9 @@ public class FisicaEletricaUniqueManager : UniqueLessonManager
 		}
 		Transform pt = null;
 		// If several children are named "Point light", the last one found wins.
-		foreach (var water in reostato.GetComponentsInChildren<Transform>(true)) {
-			if (water.name.Equals("Point light")) {
-				pt = water;
+		foreach (var child in reostato.GetComponentsInChildren<Transform>(true)) {
+			if (child.name.Equals("Point light")) {
+				pt = child;
 			}
 		}
 		if (pt != null)
@@ -435,9 +435,9 @@ public class FisicaEletricaUniqueManager : UniqueLessonManager
 		else
 			Debug.Log( "bulb light missing reostato");
 		
-		foreach (var water in reostato.GetComponentsInChildren<Transform>(true)) {
-			if (water.name.Equals("reostatoCameraPos")) {
-				reostatoCameraPos = water.gameObject;
+		foreach (var child in reostato.GetComponentsInChildren<Transform>(true)) {
+			if (child.name.Equals("reostatoCameraPos")) {
+				reostatoCameraPos = child.gameObject;
 			}
 		}		
 		// The lamp starts dark. ReostatoUpdate sets its brightness from the animation time.
@@ -527,9 +527,9 @@ public class FisicaEletricaUniqueManager : UniqueLessonManager
 				raiosGama = obj.gameObject;
 			}
 		}
-		foreach (var water in raiosGamaAnimCtrl.GetComponentsInChildren<Transform>(true)) {
-            if (water.name.Equals("raiosGamaCameraPos")) {
-                raiosGamaCameraPos = water.gameObject;
+		foreach (var child in raiosGamaAnimCtrl.GetComponentsInChildren<Transform>(true)) {
+            if (child.name.Equals("raiosGamaCameraPos")) {
+                raiosGamaCameraPos = child.gameObject;
             }
 		}		
 		foreach(var part in raiosGama.GetComponentsInChildren<ParticleSystem>(true)){
@@ -596,21 +596,21 @@ public class FisicaEletricaUniqueManager : UniqueLessonManager
 				motor = obj.gameObject;
 			}
 		}		
-		foreach (var water in motorAnimCtrl.GetComponentsInChildren<Transform>(true)) {
-			if (water.name.Equals ("motorCameraPos")) {
-				motorCameraPos = water.gameObject;
+		foreach (var child in motorAnimCtrl.GetComponentsInChildren<Transform>(true)) {
+			if (child.name.Equals ("motorCameraPos")) {
+				motorCameraPos = child.gameObject;
 			}	
-			if (water.name.Equals ("Ima")) {
-				ima = water.gameObject;
+			if (child.name.Equals ("Ima")) {
+				ima = child.gameObject;
 			}
-			if (water.name.Equals ("ImaFinalPos")) {
-				imaFinalPos = water.position;
+			if (child.name.Equals ("ImaFinalPos")) {
+				imaFinalPos = child.position;
 			}
-			if (water.name.Equals ("setaI")) {
-				motorSetaI = water.gameObject;
+			if (child.name.Equals ("setaI")) {
+				motorSetaI = child.gameObject;
 			}
-			if (water.name.Equals ("GigaCube")) {
-				motorGigaCube = water.gameObject;
+			if (child.name.Equals ("GigaCube")) {
+				motorGigaCube = child.gameObject;
 			}
 		}
 		// The magnet's position is captured at startup so every step can restore it.
@@ -668,16 +668,16 @@ public class FisicaEletricaUniqueManager : UniqueLessonManager
 			}
 		}
         sceneGOs.Add(eletroscopio);
-		foreach (var water in eletroscopioAnimCtrl.GetComponentsInChildren<Transform>(true)) {
-			if (water.name.Equals("cargaNegativa")) {
-				bolaEletroscopioCargas = water.gameObject;
+		foreach (var child in eletroscopioAnimCtrl.GetComponentsInChildren<Transform>(true)) {
+			if (child.name.Equals("cargaNegativa")) {
+				bolaEletroscopioCargas = child.gameObject;
 			}
 			
-			if (water.name.Equals("cargaPositiva")) {
-				bolaBastaoCargas = water.gameObject;
+			if (child.name.Equals("cargaPositiva")) {
+				bolaBastaoCargas = child.gameObject;
 			}
-            if (water.name.Equals("eletroscopioCameraPos")) {
-                eletroscopioCameraPos = water.gameObject;
+            if (child.name.Equals("eletroscopioCameraPos")) {
+                eletroscopioCameraPos = child.gameObject;
             }
 		}
 		// The charges stay hidden until the clip passes its midpoint.
@@ -749,18 +749,18 @@ public class FisicaEletricaUniqueManager : UniqueLessonManager
 		}
         sceneGOs.Add(pendulo);
 
-		foreach (Transform water in pendulo.GetComponentsInChildren(typeof(Transform), true)) {
+		foreach (Transform child in pendulo.GetComponentsInChildren(typeof(Transform), true)) {
 			// Only the "cargas" object whose parent is EsferaPendulo is used, so another child
 			// with the same name elsewhere in the prefab is not picked.
-			if (water.name.Equals("cargas") && water.parent.name == "EsferaPendulo") {
-				bolaPenduloCargas = water.gameObject;
+			if (child.name.Equals("cargas") && child.parent.name == "EsferaPendulo") {
+				bolaPenduloCargas = child.gameObject;
 			}
 			
-			if (water.name.Equals("cargasBastao")) {
-				bastaoPenduloCargas = water.gameObject;
+			if (child.name.Equals("cargasBastao")) {
+				bastaoPenduloCargas = child.gameObject;
 			}
-            if (water.name.Equals("penduloCameraPos")) {
-                penduloCameraPos = water.gameObject;
+            if (child.name.Equals("penduloCameraPos")) {
+                penduloCameraPos = child.gameObject;
             }
 		}
 		bolaPenduloCargas.SetActive(false);
@@ -827,18 +827,18 @@ public class FisicaEletricaUniqueManager : UniqueLessonManager
 			}
 		}
         sceneGOs.Add(circuitoChave);	
-		foreach (var water in circuitoChave.GetComponentsInChildren<Light>(true)) {
-			if (water.name.Equals("Point light")) {
-				lampida = water;
+		foreach (var child in circuitoChave.GetComponentsInChildren<Light>(true)) {
+			if (child.name.Equals("Point light")) {
+				lampida = child;
 			}
 		}
 		
-		foreach (var water in circuitoChave.GetComponentsInChildren<Transform>(true)) {
-            if (water.name.Equals("circuitoChaveCameraPos")) {
-                circuitoChaveCameraPos = water.gameObject;
+		foreach (var child in circuitoChave.GetComponentsInChildren<Transform>(true)) {
+            if (child.name.Equals("circuitoChaveCameraPos")) {
+                circuitoChaveCameraPos = child.gameObject;
             }
-			if (water.name.Equals("Eletricidade")) {
-				circuitoEletricidade = water.gameObject;
+			if (child.name.Equals("Eletricidade")) {
+				circuitoEletricidade = child.gameObject;
 			}
 		}
 		lampida.intensity = 0f;
@@ -905,15 +905,15 @@ public class FisicaEletricaUniqueManager : UniqueLessonManager
 			}
 		}
         sceneGOs.Add(bussola);
-		foreach (var water in bussola.GetComponentsInChildren<Transform>(true)) {
-			if (water.name.Equals("Eletricidade")) {
-				bussolaElectricity = water.gameObject;
+		foreach (var child in bussola.GetComponentsInChildren<Transform>(true)) {
+			if (child.name.Equals("Eletricidade")) {
+				bussolaElectricity = child.gameObject;
 			}
-			if (water.name.Equals("Compass")) {
-				compass = water.gameObject;
+			if (child.name.Equals("Compass")) {
+				compass = child.gameObject;
 			}
-            if (water.name.Equals("bussolaCameraPos")) {
-                bussolaCameraPos = water.gameObject;
+            if (child.name.Equals("bussolaCameraPos")) {
+                bussolaCameraPos = child.gameObject;
             }
 		}
 		
@@ -985,9 +985,9 @@ public class FisicaEletricaUniqueManager : UniqueLessonManager
 			if(part.name.Equals("Filete")) filete = part;
 			if(part.name.Equals("Filete_atraido")) fileteAtraido = part;
 		}
-		foreach (var water in estatica.GetComponentsInChildren<Transform>(true)) {
-			if (water.name.Equals("estaticaCameraPos")) {
-				estaticaCameraPos = water.gameObject;
+		foreach (var child in estatica.GetComponentsInChildren<Transform>(true)) {
+			if (child.name.Equals("estaticaCameraPos")) {
+				estaticaCameraPos = child.gameObject;
 			}
 		}
 		
@@ -1015,11 +1015,11 @@ public class FisicaEletricaUniqueManager : UniqueLessonManager
 			}
 		}
 
-		foreach (var water in estatica2.GetComponentsInChildren<Transform>(true))
+		foreach (var child in estatica2.GetComponentsInChildren<Transform>(true))
 		{
-			if (water.name.Equals("estatica2CameraPos"))
+			if (child.name.Equals("estatica2CameraPos"))
 			{
-				estatica2CameraPos = water.gameObject;
+				estatica2CameraPos = child.gameObject;
 			}
 		}
 		estatica2AnimCtrl.Stop();
@@ -1127,21 +1127,21 @@ public class FisicaEletricaUniqueManager : UniqueLessonManager
 			}
 		}
         sceneGOs.Add(eletrolise);	
-		foreach (var water in eletrolise.GetComponentsInChildren<Light>(true)) {
-			if (water.name.Equals("Point light")) {
-				eletroliseLampida = water;
+		foreach (var child in eletrolise.GetComponentsInChildren<Light>(true)) {
+			if (child.name.Equals("Point light")) {
+				eletroliseLampida = child;
 			}
 		}
 		
-		foreach (var water in eletrolise.GetComponentsInChildren<Transform>(true)) {
-            if (water.name.Equals("eletroliseCameraPos")) {
-                eletroliseCameraPos = water.gameObject;
+		foreach (var child in eletrolise.GetComponentsInChildren<Transform>(true)) {
+            if (child.name.Equals("eletroliseCameraPos")) {
+                eletroliseCameraPos = child.gameObject;
             }
-            if (water.name.Equals("eletroliseCameraPos2")) {
-                eletroliseCameraPos2 = water.gameObject;
+            if (child.name.Equals("eletroliseCameraPos2")) {
+                eletroliseCameraPos2 = child.gameObject;
             }
-			if (water.name.Equals("GigaCube")) {
-				eletroliseGigaCube = water.gameObject;
+			if (child.name.Equals("GigaCube")) {
+				eletroliseGigaCube = child.gameObject;
 			}
 		}
 		eletroliseLampida.intensity = 0f;
@@ -1184,9 +1184,9 @@ public class FisicaEletricaUniqueManager : UniqueLessonManager
 			}
 		}
         sceneGOs.Add(seccaoFio);	
-		foreach (var water in seccaoFio.GetComponentsInChildren<Transform>(true)) {
-            if (water.name.Equals("SeccaoFioCameraPos")) {
-                seccaoFioCameraPos = water.gameObject;
+		foreach (var child in seccaoFio.GetComponentsInChildren<Transform>(true)) {
+            if (child.name.Equals("SeccaoFioCameraPos")) {
+                seccaoFioCameraPos = child.gameObject;
             }
 		}
 		
