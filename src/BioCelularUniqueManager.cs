@@ -311,8 +311,7 @@ public class BioCelularUniqueManager : UniqueLessonManager
             return vegetal;
         }
 
-		GameObject ret = GetParent(obj.transform.parent.gameObject);
-		return ret;
+		return GetParent(obj.transform.parent.gameObject);
     }
     /// <summary>
     /// Returns 0 for any object that is not one of the three cell models or TiposDeCelulas.

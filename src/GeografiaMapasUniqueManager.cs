@@ -220,9 +220,7 @@ public class GeografiaMapasUniqueManager : UniqueLessonManager
         // min must differ from max. For example, value 25 in the range 0..100 gives 0.25 and the
         // color (0.75, 0.75, 1); values outside the range give components outside 0..1.
         float proportion = (value - min)/(max-min);
-        Color c = new Color(1.0f - proportion, 1.0f-proportion, 1.0f);
-
-        return c;
+        return new Color(1.0f - proportion, 1.0f-proportion, 1.0f);
     }
 
 
