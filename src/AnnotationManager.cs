@@ -68,7 +68,7 @@ public class AnnotationManager : MonoBehaviour {
 			} else if (t.gameObject.name == "EraserBtn") {
 				eraserBtn = t.gameObject;
 			} else if (t.gameObject.name == "AnnotationTitleLabel") {
-				if(SelectableObjectsDisplayNames.GetLanguage() == 1){
+				if(SelectableObjectsDisplayNames.GetLanguage() == Language.Portuguese){
 					t.gameObject.GetComponent<UILabel>().text = "Anotação";
 				} else{
 					t.gameObject.GetComponent<UILabel>().text = "Annotation";
@@ -407,7 +407,7 @@ public class AnnotationManager : MonoBehaviour {
 		((SelectableObject) annotation.GetComponent("SelectableObject")).canShowTag = false;
 		((SelectableObject) annotation.GetComponent("SelectableObject")).canHighlight = false;
 		((SelectableObject) annotation.GetComponent("SelectableObject")).shouldAppearAtHierarchyMenu = false;
-		if (SelectableObjectsDisplayNames.GetLanguage() == 1) {
+		if (SelectableObjectsDisplayNames.GetLanguage() == Language.Portuguese) {
 			((SelectableObject) annotation.GetComponent("SelectableObject")).SetDisplayName("Anotação");
 		} else {
 			((SelectableObject) annotation.GetComponent("SelectableObject")).SetDisplayName("Annotation");	

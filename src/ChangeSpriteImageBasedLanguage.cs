@@ -9,7 +9,7 @@ public class ChangeSpriteImageBasedLanguage : MonoBehaviour
 	void Awake()
 	{
 		// Language code 1 selects the Portuguese sprite; every other value falls back to English.
-		if(SelectableObjectsDisplayNames.GetLanguage() == 1)
+		if(SelectableObjectsDisplayNames.GetLanguage() == Language.Portuguese)
 		{
 			sprite.spriteName = portuguesName;
 		}

@@ -80,7 +80,7 @@ public class ModeManager : MonoBehaviour
 		{
 			if (t.gameObject.name == "ConfigWindowBackground")
 			{
-				if (SelectableObjectsDisplayNames.GetLanguage() == 1) //language state used to set language of config menu
+				if (SelectableObjectsDisplayNames.GetLanguage() == Language.Portuguese) //language state used to set language of config menu
 				{
 					t.spriteName = "ConfigWindowPT";
 				}

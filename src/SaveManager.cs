@@ -46,7 +46,7 @@ public class SaveManager : MonoBehaviour
 			string fileName = parsedStates[parsedStates.Length-1];
 			string[] parsedTopicsPath;
 			
-			if (SelectableObjectsDisplayNames.GetLanguage () == 1)
+			if (SelectableObjectsDisplayNames.GetLanguage () == Language.Portuguese)
 				parsedTopicsPath = topicManager.topicFileName_PT.Split('/');
 			else
 				parsedTopicsPath = topicManager.topicFileName_EN.Split('/');
@@ -111,7 +111,7 @@ public class SaveManager : MonoBehaviour
 		string dir = Application.persistentDataPath;
 		string[] splitPath;
 		
-		if (SelectableObjectsDisplayNames.GetLanguage () == 1)
+		if (SelectableObjectsDisplayNames.GetLanguage () == Language.Portuguese)
 			splitPath = topicManager.topicFileName_PT.Split('/');
 		else
 			splitPath = topicManager.topicFileName_EN.Split('/');
@@ -174,7 +174,7 @@ public class SaveManager : MonoBehaviour
 
 		string pathFile;
 		
-		if (SelectableObjectsDisplayNames.GetLanguage () == 1)
+		if (SelectableObjectsDisplayNames.GetLanguage () == Language.Portuguese)
 			pathFile = topicManager.topicFileName_PT;
 		else
 			pathFile = topicManager.topicFileName_EN;
@@ -195,7 +195,7 @@ public class SaveManager : MonoBehaviour
 		string currentDateTime = System.DateTime.Now.ToString("dd.MM.yy -- HH;mm;ss");
 		string pathFile;
 
-		if (SelectableObjectsDisplayNames.GetLanguage () == 1)
+		if (SelectableObjectsDisplayNames.GetLanguage () == Language.Portuguese)
 			pathFile = topicManager.topicFileName_PT;
 		else
 			pathFile = topicManager.topicFileName_EN;
@@ -215,7 +215,7 @@ public class SaveManager : MonoBehaviour
 		
 		string pathFile;
 		
-		if (SelectableObjectsDisplayNames.GetLanguage () == 1)
+		if (SelectableObjectsDisplayNames.GetLanguage () == Language.Portuguese)
 			pathFile = topicManager.topicFileName_PT;
 		else
 			pathFile = topicManager.topicFileName_EN;

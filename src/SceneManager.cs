@@ -21,7 +21,7 @@ public class SceneManager : MonoBehaviour {
 			{
 				if(sprite.name == "LoadingSprite")
 				{
-					if (SelectableObjectsDisplayNames.GetLanguage () == 1)
+					if (SelectableObjectsDisplayNames.GetLanguage () == Language.Portuguese)
 						sprite.spriteName = "LoadingImage";
 					else
 						sprite.spriteName = "LoadingImage_en";

@@ -31,7 +31,7 @@ public class TopicManager : MonoBehaviour
 		lessonManager = GameObject.Find("UniqueLessonManager").GetComponent<UniqueLessonManager>();
 		
 		// Language 1 loads the Portuguese topic; any other value loads English.
-		if(SelectableObjectsDisplayNames.GetLanguage() == 1){
+		if(SelectableObjectsDisplayNames.GetLanguage() == Language.Portuguese){
 			topic = TopicManipulator.LoadTopic(topicFileName_PT);
 		}
 		else {

@@ -30,7 +30,7 @@ public class TutorialManager : MonoBehaviour {
 		{
 			if (loadingSprite.name == "LoadingSprite")
 			{
-				if(SelectableObjectsDisplayNames.GetLanguage()	== 1){
+				if(SelectableObjectsDisplayNames.GetLanguage()	== Language.Portuguese){
 					loadingSprite.spriteName = "LoadingImage";
 				}
 				else
@@ -57,21 +57,21 @@ public class TutorialManager : MonoBehaviour {
 		}
 		Destroy(container);
 		if (tutorialTitle == "Interface") {
-			if(SelectableObjectsDisplayNames.GetLanguage() == 1){
+			if(SelectableObjectsDisplayNames.GetLanguage() == Language.Portuguese){
 				images = interfaceTutorial;
 			}else{
 				images = interfaceTutorial_en;
 			}
 		}
 		else if (tutorialTitle == "Commands") {
-			if(SelectableObjectsDisplayNames.GetLanguage() == 1){
+			if(SelectableObjectsDisplayNames.GetLanguage() == Language.Portuguese){
 				images = commandsTutorial;
 			}else{
 				images = commandsTutorial_en;
 			}
 		}
 		else if (tutorialTitle == "AboutApp") {
-			if(SelectableObjectsDisplayNames.GetLanguage() == 1){
+			if(SelectableObjectsDisplayNames.GetLanguage() == Language.Portuguese){
 				images = aboutAppTutorial;
 			}else{
 				images = aboutAppTutorial_en;
