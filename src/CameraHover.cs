@@ -17,7 +17,7 @@ public class CameraHover : MonoBehaviour {
 	public float minDist = 1.0f;
 	public float maxDist = 6.0f;
 	private const float defaultDistance = 3.0f;
-	public float distance = 3.0f;
+	public float distance = defaultDistance;
 	
 	private float totalTweenTime = 0.5f;
 	private float tweenTime = -1;
