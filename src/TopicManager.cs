@@ -282,12 +282,10 @@ public class TopicManager : MonoBehaviour
 	}
 	
 	private SelectableObject GetSelectableObjectComponent (GameObject obj) {
-		SelectableObject selObj = obj.GetComponent("SelectableObject") as SelectableObject;
-		return selObj;
+		return obj.GetComponent("SelectableObject") as SelectableObject;
 	}
 	
 	private AnimatorControl GetAnimatorComponent (GameObject obj) {
-		AnimatorControl animObj = obj.GetComponent("AnimatorControl") as AnimatorControl;
-		return animObj;
+		return obj.GetComponent("AnimatorControl") as AnimatorControl;
 	}
 }
