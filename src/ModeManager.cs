@@ -75,7 +75,7 @@ public class ModeManager : MonoBehaviour
 				configMenu = t.gameObject;
 			}
 		}
-		UISprite[] Bsprites = configMenu.GetComponentsInChildren<UISprite>(true) as UISprite[];
+		UISprite[] Bsprites = configMenu.GetComponentsInChildren<UISprite>(true);
 		foreach (UISprite t in Bsprites)
 		{
 			if (t.gameObject.name == "ConfigWindowBackground")
