@@ -67,16 +67,16 @@ public class ModeManager : MonoBehaviour
 
 		// The inactive-inclusive search is needed because ConfigMenu may be disabled in the scene;
 		// a plain Find would miss it.
-		Transform[] Btransforms = GameObject.Find("UI Root (2D)").GetComponentsInChildren(typeof(Transform), true) as Transform[];
-		foreach (Transform t in Btransforms)
+		Transform[] uiTransforms = GameObject.Find("UI Root (2D)").GetComponentsInChildren(typeof(Transform), true) as Transform[];
+		foreach (Transform t in uiTransforms)
 		{
 			if (t.gameObject.name == "ConfigMenu")
 			{
 				configMenu = t.gameObject;
 			}
 		}
-		UISprite[] Bsprites = configMenu.GetComponentsInChildren<UISprite>(true);
-		foreach (UISprite t in Bsprites)
+		UISprite[] configSprites = configMenu.GetComponentsInChildren<UISprite>(true);
+		foreach (UISprite t in configSprites)
 		{
 			if (t.gameObject.name == "ConfigWindowBackground")
 			{
