@@ -310,7 +310,7 @@ public class AnnotationManager : MonoBehaviour {
 		Ray gazeRay = Camera.mainCamera.ScreenPointToRay(Camera.mainCamera.WorldToScreenPoint(Camera.mainCamera.transform.position + Camera.mainCamera.transform.forward));
 
 		RaycastHit[] hits = Physics.RaycastAll(gazeRay);
-		Vector3 hitDist = Vector3.zero;
+		Vector3 hitPoint = Vector3.zero;
 		bool hasHit = false;
 		if (hits.Length > 0) {
 			foreach (RaycastHit hit in hits) {
@@ -320,12 +320,12 @@ public class AnnotationManager : MonoBehaviour {
 					float dist = Vector3.Distance(Camera.mainCamera.transform.position, hit.point);
 					if (distance == -1) {
 						distance = dist;
-						hitDist = hit.point;
+						hitPoint = hit.point;
 						hasHit = true;
 					}
 					if (dist <= distance) {
 						distance = dist;
-						hitDist = hit.point;
+						hitPoint = hit.point;
 						hasHit = true;
 					}
 				}
@@ -393,7 +393,7 @@ public class AnnotationManager : MonoBehaviour {
 			AnnotationLineRenderer lr = (AnnotationLineRenderer) referenceLine.AddComponent("AnnotationLineRenderer");
 			lr.Init(smallWidth, m);
 			lr.SetPosition(0, glassPos);
-			lr.SetPosition(1, hitDist);	
+			lr.SetPosition(1, hitPoint);	
 		} else {
 			// The empty placeholder keeps the child count the same as with a reference line;
 			// StopDrawing depends on it.
