@@ -13,7 +13,7 @@ public class TopicManipulator
     public static Topic LoadTopic(string fileName)
     {
         XmlManipulator loader = new XmlManipulator();
-        Topic topic = (Topic)loader.LoadXMLFromResources(typeof(Topic), fileName);
+        Topic topic = loader.LoadXMLFromResources(typeof(Topic), fileName);
         if (topic != null)
         {
             return topic;
